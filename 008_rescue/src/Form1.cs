@@ -1,0 +1,96 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+using System.Diagnostics;
+
+
+namespace rescue
+{
+    public partial class Form1 : Form
+    {
+        public string m_pathRemind = Application.StartupPath + "\\Config\\Remind.config";
+        public string m_pathMenology = Application.StartupPath + "\\config\\Menology.config";
+        public string m_pathRemindBackup = Application.StartupPath + "\\Config\\RemindBackup.config";
+        public string m_pathMenologyBackup = Application.StartupPath + "\\Config\\MenologyBackup.config";
+
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            rescueDo();
+            // This replaces the caption rescueDo set, so the first click restores again.
+            btnRescue.Text = "复原系统";
+        }
+
+
+        public void rescueDo()
+        {
+            try
+            {
+                //先结束守护程序，才能进行复原
+                delProcess("RemindService.exe");
+                delProcess("RemindSet.exe");
+
+                // A missing backup leaves that config untouched.
+                if (File.Exists(m_pathRemindBackup))
+                    File.Copy(m_pathRemindBackup, m_pathRemind, true);
+
+                if (File.Exists(m_pathMenologyBackup))
+                    File.Copy(m_pathMenologyBackup, m_pathMenology, true);
+
+                // Reached only when nothing above threw; otherwise a click retries the restore.
+                btnRescue.Text = "启动云子守护";
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+
+        public void delProcess(string ProcessName)
+        {
+            Process[] vbProc = System.Diagnostics.Process.GetProcesses();
+            foreach (Process currentProc in vbProc)
+            {
+                // Process names carry no extension, so ".exe" is appended and both sides
+                // lowercased; every matching instance is killed.
+                if (currentProc.ProcessName.ToLower() + ".exe" == ProcessName.ToLower())
+                {
+                    for (int intIdx = 0; intIdx < currentProc.Threads.Count; intIdx++)
+                        currentProc.Threads[intIdx].Dispose();
+                    currentProc.Kill();
+                }
+            }
+        }
+
+        private void btnRescue_Click(object sender, EventArgs e)
+        {
+            // The caption holds the state: 复原系统, then 启动云子守护, then 关闭; these literals must match
+            // those set elsewhere.
+            if (btnRescue.Text == "复原系统")
+            {
+                rescueDo();
+            }
+            else if (btnRescue.Text == "启动云子守护")
+            {
+                // If it is absent, the caption stays unchanged.
+                if (File.Exists(Application.StartupPath + "\\remindService.exe"))
+                {
+                    Process.Start(Application.StartupPath + "\\remindService.exe");
+                    MessageBox.Show("启动成功");
+                    btnRescue.Text = "关闭";
+                }
+            }
+            else
+            {
+                this.Close();
+            }
+        }
+
+
+    }
+}
