@@ -223,10 +223,9 @@ namespace EmailTip
             {
                 try
                 {
-                    // Only processes started from this program's own folder match. MainModule
-                    // throws for processes that cannot be inspected, and the empty catch skips
-                    // them.
-                    if (process.MainModule.FileName == Application.StartupPath + "\\" + ProcessName)
+                    // Under Mono a program runs as the mono binary with its exe among the arguments.
+                    string cmdline = "/proc/" + process.Id + "/cmdline";
+                    if (process.ProcessName + ".exe" == ProcessName || (File.Exists(cmdline) && Array.IndexOf(File.ReadAllText(cmdline).Split('\0', '/', '\\'), ProcessName) >= 0))
                     {
                         return true;
                     }
@@ -280,7 +279,7 @@ namespace EmailTip
 
         public void CallRemindFrm(string sendMessage)
         {
-            string winName = "云子 提醒您:";
+            string winName = "Galvorio_Remind:";
             int WINDOW_HANDLER = FindWindow(null, winName);
             if (WINDOW_HANDLER != 0)
             {

@@ -9,7 +9,7 @@ namespace rescue
     public partial class Form1 : Form
     {
         public string m_pathRemind = Application.StartupPath + "\\Config\\Remind.config";
-        public string m_pathMenology = Application.StartupPath + "\\config\\Menology.config";
+        public string m_pathMenology = Application.StartupPath + "\\Config\\Menology.config";
         public string m_pathRemindBackup = Application.StartupPath + "\\Config\\RemindBackup.config";
         public string m_pathMenologyBackup = Application.StartupPath + "\\Config\\MenologyBackup.config";
 
@@ -78,9 +78,9 @@ namespace rescue
             else if (btnRescue.Text == "启动云子守护")
             {
                 // If it is absent, the caption stays unchanged.
-                if (File.Exists(Application.StartupPath + "\\remindService.exe"))
+                if (File.Exists(Application.StartupPath + "\\RemindService.exe"))
                 {
-                    Process.Start(Application.StartupPath + "\\remindService.exe");
+                    Process.Start(Application.StartupPath + "\\RemindService.exe");
                     MessageBox.Show("启动成功");
                     btnRescue.Text = "关闭";
                 }

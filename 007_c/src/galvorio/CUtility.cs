@@ -6,7 +6,7 @@ using System.Data;
 using System.Management;
 using System.ServiceProcess;
 
-namespace galvorio
+namespace galvorio.Common
 {
     public class CUtility
     {

@@ -1,0 +1,9 @@
+/*
+ * Stand-in for the Windows libraries the suite calls (user32, kernel32, advapi32, winmm).
+ * Mono maps those DLL names here through the <dllmap> entries of each assembly's .config file.
+ * Each function gives the plainest neutral result: no window is ever found, messages go nowhere.
+ */
+
+int FindWindow(const char *lpClassName, const char *lpWindowName) { return 0; }
+
+int SendMessage(int hWnd, int Msg, int wParam, void *lParam) { return 0; }

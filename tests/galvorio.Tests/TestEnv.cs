@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace galvorio.Tests
+{
+    /// <summary>
+    /// What the tests share: the folder the programs run from, the processes they start, and
+    /// closing the message boxes they show.
+    /// </summary>
+    static class TestEnv
+    {
+        public static string StartupPath { get { return Application.StartupPath; } }
+
+        public static string PathOf(string name) { return Path.Combine(StartupPath, name); }
+
+        /// <summary>Command lines of the running processes whose arguments name that exe.</summary>
+        public static List<string> Running(string exeName)
+        {
+            List<string> found = new List<string>();
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                string cmd;
+                try { cmd = File.ReadAllText(Path.Combine(dir, "cmdline")); }
+                catch { continue; }
+                foreach (string part in cmd.Split('\0', '/', '\\'))
+                    if (part == exeName) { found.Add(cmd.Replace('\0', ' ')); break; }
+            }
+            return found;
+        }
+
+        /// <summary>Waits until a process of that exe runs; its command line, or null.</summary>
+        public static string WaitRunning(string exeName, int milliseconds = 5000)
+        {
+            for (int waited = 0; waited < milliseconds; waited += 100)
+            {
+                List<string> found = Running(exeName);
+                if (found.Count > 0) return found[0];
+                Thread.Sleep(100);
+            }
+            return null;
+        }
+
+        public static void Kill(string exeName)
+        {
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                int pid;
+                if (!int.TryParse(Path.GetFileName(dir), out pid) || pid == System.Diagnostics.Process.GetCurrentProcess().Id) continue;
+                string cmd;
+                try { cmd = File.ReadAllText(Path.Combine(dir, "cmdline")); }
+                catch { continue; }
+                if (Array.IndexOf(cmd.Split('\0', '/', '\\'), exeName) >= 0)
+                    try { System.Diagnostics.Process.GetProcessById(pid).Kill(); } catch { }
+            }
+        }
+
+        /// <summary>
+        /// Runs the action while a timer closes every message box it shows; returns their texts.
+        /// </summary>
+        public static List<string> ClosingMessageBoxes(Action action)
+        {
+            List<string> texts = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form form in new List<Form>(OpenForms()))
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        texts.Add(MessageText(form));
+                        form.Close();
+                    }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+            return texts;
+        }
+
+        static IEnumerable<Form> OpenForms()
+        {
+            foreach (Form form in Application.OpenForms) yield return form;
+        }
+
+        static string MessageText(Form box)
+        {
+            var field = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            return field == null ? box.Text : (string)field.GetValue(box);
+        }
+    }
+}
