@@ -7,3 +7,10 @@
 int FindWindow(const char *lpClassName, const char *lpWindowName) { return 0; }
 
 int SendMessage(int hWnd, int Msg, int wParam, void *lParam) { return 0; }
+
+int PostMessage(void *hWnd, int Msg, void *wParam, void *lParam) { return 1; }
+
+void keybd_event(unsigned char bVk, unsigned char bScan, unsigned int dwFlags, void *dwExtraInfo) { }
+
+/* No key is ever held down. */
+short GetAsyncKeyState(int vKey) { return 0; }
