@@ -14,3 +14,14 @@ void keybd_event(unsigned char bVk, unsigned char bScan, unsigned int dwFlags, v
 
 /* No key is ever held down. */
 short GetAsyncKeyState(int vKey) { return 0; }
+
+int RegisterHotKey(void *hWnd, int id, int fsModifiers, int vk) { return 1; }
+
+int UnregisterHotKey(void *hWnd, int id) { return 1; }
+
+int SetCursorPos(int x, int y) { return 1; }
+
+void mouse_event(unsigned int dwFlags, int dx, int dy, unsigned int dwData, void *dwExtraInfo) { }
+
+/* MCI: every command succeeds and nothing is played. */
+int mciSendString(const char *command, char *returnString, int returnLength, void *hwndCallback) { return 0; }
