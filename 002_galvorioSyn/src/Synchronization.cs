@@ -876,7 +876,7 @@ namespace galvorio.Syn
         /// </summary>
         private bool sendMail(string name)
         {
-            DataSet ds = Remind.Instance.readXml(Remind.Instance.m_pathRemind);
+            DataSet ds = Remind.Instance.readXml(Remind.m_pathRemind);
             DataTable dt = ds.Tables["EmailSyn"];
             if (dt.Rows.Count == 0 || dt.Rows[0]["IsUse"].ToString()=="0")
             {
@@ -947,7 +947,7 @@ namespace galvorio.Syn
                 string Pwd = ""; //设置密码 
                 string Pop = ""; //设置Pop服务器
 
-                DataSet ds = Remind.Instance.readXml(Remind.Instance.m_pathRemind);
+                DataSet ds = Remind.Instance.readXml(Remind.m_pathRemind);
                 DataTable dt = ds.Tables["EmailSyn"];
                 if (dt.Rows.Count == 0 || dt.Rows[0]["IsUse"].ToString() != "1")
                 {
@@ -997,6 +997,7 @@ namespace galvorio.Syn
                         if (m_myPop3.Messages.Count > 1)
                             m_myPop3.DeleteMessages();
                     }
+                    m_myPop3.Disconnect();//POP3在退出时才真正删除邮件
                 }
                 else
                 {

@@ -16,6 +16,35 @@ namespace galvorio.Tests
 
         public static string PathOf(string name) { return Path.Combine(StartupPath, name); }
 
+        /// <summary>The repository's folder, above the tests' own.</summary>
+        public static string RepoPath(string relative)
+        {
+            DirectoryInfo dir = new DirectoryInfo(StartupPath);
+            while (!File.Exists(Path.Combine(dir.FullName, "galvorio.sln")))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, relative);
+        }
+
+        /// <summary>A fresh copy of the shipped data files in the tests' Config folder.</summary>
+        public static string ResetConfig()
+        {
+            string config = PathOf("Config");
+            if (Directory.Exists(config)) Directory.Delete(config, true);
+            Directory.CreateDirectory(config);
+            foreach (string file in Directory.GetFiles(RepoPath("003_galvorioWin/Config")))
+                File.Copy(file, Path.Combine(config, Path.GetFileName(file)));
+            return config;
+        }
+
+        /// <summary>Changes row 0 of a table in a data file.</summary>
+        public static void SetRow(string file, string table, params string[] columnValues)
+        {
+            System.Data.DataSet ds = galvorio.Common.Remind.Instance.readXml(file);
+            for (int i = 0; i < columnValues.Length; i += 2)
+                ds.Tables[table].Rows[0][columnValues[i]] = columnValues[i + 1];
+            galvorio.Common.Remind.Instance.writeXMLDs(ds, file);
+        }
+
         /// <summary>Command lines of the running processes whose arguments name that exe.</summary>
         public static List<string> Running(string exeName)
         {
