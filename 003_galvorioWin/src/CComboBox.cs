@@ -375,7 +375,6 @@ namespace galvorio.Win
                         e.DrawFocusRectangle();
                     }
                 }
-                g.Dispose();
             }
             catch
             { }

@@ -31,7 +31,7 @@ namespace galvorio.Win
                 {
                     m_dsType = new DataSet();
 
-                    string filename = @"Config\ComboBox.config";
+                    string filename = @"Config/ComboBox.config";
                     if (File.Exists(filename))
                         m_dsType.ReadXml(filename);
                 }
@@ -79,6 +79,9 @@ namespace galvorio.Win
 
         public DataTable GetTable(string type)
         {
+            // A list is filled from ComboBox.config the first time it is asked for.
+            if (!Instance.m_dataSet.Tables.Contains(type))
+                RefreshTable(type);
             return Instance.m_dataSet.Tables[type];
         }
 
@@ -104,8 +107,8 @@ namespace galvorio.Win
                 if (rows == null || rows.Length == 0)
                     return null;
 
-                DataTable dtReturn = new DataTable();
-
+                DataTable dtReturn = m_dataSet.Tables[type];
+                fillTable(dtReturn, rows);
                 return dtReturn;
             }
             else
@@ -114,9 +117,27 @@ namespace galvorio.Win
                 if (rows == null || rows.Length == 0)
                     return null;
 
-                DataTable dtReturn = new DataTable();
-
+                DataTable dtReturn = m_dataSet.Tables.Add(type);
+                fillTable(dtReturn, rows);
                 return dtReturn;
+            }
+        }
+
+        /// <summary>
+        /// 用ComboBoxItem中该类型的行(除Name外的各列,如ComboBox_Value、ComboBox_Description)填充列表
+        /// </summary>
+        private static void fillTable(DataTable dt, DataRow[] rows)
+        {
+            dt.Clear();
+            foreach (DataColumn column in rows[0].Table.Columns)
+                if (column.ColumnName != "Name" && !dt.Columns.Contains(column.ColumnName))
+                    dt.Columns.Add(column.ColumnName, column.DataType);
+            foreach (DataRow row in rows)
+            {
+                DataRow item = dt.NewRow();
+                foreach (DataColumn column in dt.Columns)
+                    item[column.ColumnName] = row[column.ColumnName];
+                dt.Rows.Add(item);
             }
         }
 

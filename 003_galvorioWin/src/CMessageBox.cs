@@ -31,7 +31,7 @@ namespace galvorio.Win
         /// </summary>
         /// <param name="text">The text displayed in message box.</param>
         /// <param name="param">The text's parameters.</param>
-        public static DialogResult ShowInformation(string text, string[] param)
+        public static DialogResult ShowInformation(string text, params string[] param)
         {
             return ShowMessage(text, "示例助手", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, param);
         }
@@ -50,7 +50,7 @@ namespace galvorio.Win
         /// </summary>
         /// <param name="name">The one of the texts defined in the resource.</param>
         /// <param name="param">The text's parameter.</param>
-        public static DialogResult ShowInformation(CMessageName name, string[] param)
+        public static DialogResult ShowInformation(CMessageName name, params string[] param)
         {
             return ShowMessage(name.ToString(), "示例助手", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, param);
         }
@@ -79,7 +79,7 @@ namespace galvorio.Win
         /// <param name="text">The text displayed in message box.</param>
         /// <param name="btns">MessageBox's buttons.</param>
         /// <param name="param">The text's parameters.</param>
-        public static DialogResult ShowWarning(string text, MessageBoxButtons btns, string[] param)
+        public static DialogResult ShowWarning(string text, MessageBoxButtons btns, params string[] param)
         {
             return ShowMessage(text, "示例助手", btns, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1, param);
         }
@@ -98,7 +98,7 @@ namespace galvorio.Win
         /// <param name="name">The one of the texts defined in the resource.</param>
         /// <param name="btns">MessageBox's buttons.</param>
         /// <param name="param">The text's parameter.</param>
-        public static DialogResult ShowWarning(CMessageName name, MessageBoxButtons btns, string[] param)
+        public static DialogResult ShowWarning(CMessageName name, MessageBoxButtons btns, params string[] param)
         {
             return ShowMessage(name.ToString(), "示例助手", btns, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1,param);
         }
@@ -126,7 +126,7 @@ namespace galvorio.Win
         /// <param name="text">The text displayed in message box.</param>
         /// <param name="btns">MessageBox's buttons.</param>
         /// <param name="param">The text's parameters.</param>
-        public static DialogResult ShowQuestion(string text, MessageBoxButtons btns, string[] param)
+        public static DialogResult ShowQuestion(string text, MessageBoxButtons btns, params string[] param)
         {
             return ShowMessage(text, "示例助手", btns, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, param);
         }
@@ -145,7 +145,7 @@ namespace galvorio.Win
         /// <param name="name">The one of the texts defined in the resource.</param>
         /// <param name="btns">MessageBox's buttons.</param>
         /// <param name="param">The text's parameter.</param>
-        public static DialogResult ShowQuestion(CMessageName name, MessageBoxButtons btns, string[] param)
+        public static DialogResult ShowQuestion(CMessageName name, MessageBoxButtons btns, params string[] param)
         {
             return ShowMessage(name.ToString(), "示例助手", btns, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1,param);
         }
@@ -188,7 +188,7 @@ namespace galvorio.Win
         /// </summary>
         /// <param name="text">The text displayed in message box.</param>
         /// <param name="param">The text's parameter.</param>
-        public static DialogResult ShowError(string text, string[] param)
+        public static DialogResult ShowError(string text, params string[] param)
         {
             return ShowMessage(text, "CS_TITLE_ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, param);
         }
@@ -208,7 +208,7 @@ namespace galvorio.Win
         /// <param name="text">The text displayed in message box.</param>
         /// <param name="caption">The caption of the message box.</param>
         /// <param name="param">The text's parameter.</param>
-        public static DialogResult ShowError(string text, string caption, string[] param)
+        public static DialogResult ShowError(string text, string caption, params string[] param)
         {
             return ShowMessage(text, string.IsNullOrEmpty(caption) ? "CS_TITLE_ERROR" : caption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, param);
         }
@@ -225,7 +225,7 @@ namespace galvorio.Win
         /// </summary>
         /// <param name="name">The one of the texts defined in the resource.</param>
         /// <param name="param">The text's parameter.</param>
-        public static DialogResult ShowError(CMessageName name, string[] param)
+        public static DialogResult ShowError(CMessageName name, params string[] param)
         {
             return ShowMessage(name.ToString(), "CS_TITLE_ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, param);
         }

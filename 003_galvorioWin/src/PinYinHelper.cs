@@ -45,7 +45,7 @@ namespace galvorio.Win
 				{
 					m_pinYinTable = new Hashtable();
 
-					string fileName = "Config\\PinYinTable.txt";
+					string fileName = "Config/PinYinTable.txt";
 
 					if (File.Exists(fileName))
 					{

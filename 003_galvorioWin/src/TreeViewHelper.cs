@@ -80,17 +80,21 @@ namespace galvorio.Win
             {
                 if (!string.IsNullOrEmpty(dr[ParentIdFieldName].ToString()))
                 {
-                    if (hash.Contains(ParentValue)) return;
-
                     ParentValue = dr[ParentIdFieldName].ToString();
+                    if (hash.Contains(ParentValue)) continue;
+
                     FieldName = dr[TextFieldName].ToString();
+                    // Only children of a top-level node start here; deeper levels are added by
+                    // CreatTreeNodes' recursion.
+                    i = -1;
                     foreach (TreeNode tnt in tv.Nodes)
                     {
                         if (tnt.Tag.ToString().Equals(dr[ParentIdFieldName].ToString()))
                         {
-                            i = tnt.Level;
+                            i = tnt.Index;
                         }
                     }
+                    if (i < 0) continue;
                     // Children sort by FirstSortName descending, then by id ascending, e.g. "State
                     // Desc, Id Asc".
                     CreatTreeNodes(ds, tv.Nodes[i], tv.Nodes[i].Nodes, IdFieldName, TextFieldName, ParentIdFieldName, ParentValue, FirstSortName + " Desc, " + IdFieldName + " Asc", FirstSortName);

@@ -170,7 +170,7 @@ namespace galvorio.Win
                                 continue;
                             }
 
-                            int value = (int)ov;
+                            long value = Convert.ToInt64(ov);
                             // In the data-row checks only exactly -1 means unset, so any other
                             // negative bound still applies. The control overload ignores every
                             // negative bound.
