@@ -332,7 +332,7 @@ namespace galvorio.Win
                     // 50 characters of text with an 8-character signature is 58 and is rejected.
                     if ((rtxtContent.Text.Trim().Length + sign.Length) >= 58)
                     {
-                        Remind.Instance.setTimerTip(this, "发送的短信过长，加上短信签名长度已经超过60!", 6);
+                        Remind.Instance.setTimerTip(this, "发送的短信过长，加上短信签名长度已经超过57!", 6);
                         rtxtContent.Focus();
                         return;
                     }
