@@ -818,15 +818,14 @@ namespace galvorio.Win
 
             foreach (DataRow row in this.m_dsWorkDate.Tables["WorkDate"].Rows)
             {
-                // These day strings must match, letter for letter, the ones Save writes, including
-                // the Saturday entry spelled "Staurday". Changing one side alone drops that day on
-                // the next load.
+                // These day strings must match, letter for letter, the ones Save writes and the
+                // DayOfWeek names the reminder window tests. Changing one side alone drops that day.
                 if (row["Day"].ToString() == "Monday") this.chk1.Checked = true;
                 if (row["Day"].ToString() == "Tuesday") this.chk2.Checked = true;
                 if (row["Day"].ToString() == "Wednesday") this.chk3.Checked = true;
                 if (row["Day"].ToString() == "Thursday") this.chk4.Checked = true;
                 if (row["Day"].ToString() == "Friday") this.chk5.Checked = true;
-                if (row["Day"].ToString() == "Staurday") this.chk6.Checked = true;
+                if (row["Day"].ToString() == "Saturday") this.chk6.Checked = true;
                 if (row["Day"].ToString() == "Sunday") this.chk7.Checked = true;
             }
             if (m_dsWorkDate.Tables["PlaySong"].Rows.Count > 0)
@@ -940,7 +939,7 @@ namespace galvorio.Win
             if (this.chk6.Checked == true)
             {
                 dr = dt.NewRow();
-                dr["Day"] = "Staurday";
+                dr["Day"] = "Saturday";
                 dt.Rows.Add(dr);
             }
             if (this.chk7.Checked == true)
@@ -1130,8 +1129,8 @@ namespace galvorio.Win
             ofd.Filter = "RD提醒数据(*.RD)|*.RD";
             ofd.ShowDialog();
             // Cancelling leaves the preset name, which has no folder part, so nothing is zipped. A
-            // chosen file always carries a full path.
-            if (ofd.FileName.Contains("\\"))
+            // chosen file always carries a full path (with \ on Windows, / elsewhere).
+            if (ofd.FileName.IndexOfAny(new char[] { '\\', '/' }) >= 0)
             {
                 System.Configuration.Configuration cfg = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None); ;//应用程序的配置文件
                 // The archive is protected with the stored Security value. The restore side must

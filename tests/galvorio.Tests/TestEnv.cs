@@ -109,6 +109,48 @@ namespace galvorio.Tests
             return texts;
         }
 
+        /// <summary>
+        /// Runs the action while a timer answers the file dialog it opens with that path.
+        /// </summary>
+        public static void ChoosingFile(string path, Action action)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in new List<Form>(OpenForms()))
+                {
+                    if (!form.GetType().FullName.Contains("CommonDialog")) continue;
+                    timer.Stop();
+                    Button accept = null;
+                    foreach (Control control in form.Controls)
+                    {
+                        if (control is ComboBox && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown && !(control.GetType().Name.Contains("Dir")))
+                            control.Text = path;
+                        if (control is Button && (control.Text == "Save" || control.Text == "Open"))
+                            accept = (Button)control;
+                    }
+                    accept.PerformClick();
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+        }
+
+        /// <summary>Keeps the tests' own config file and puts it back after the action.</summary>
+        public static void KeepingAppConfig(Action action)
+        {
+            string config = PathOf("galvorio.Tests.exe.config");
+            string saved = File.ReadAllText(config);
+            try { action(); }
+            finally
+            {
+                File.WriteAllText(config, saved);
+                System.Configuration.ConfigurationManager.RefreshSection("appSettings");
+            }
+        }
+
         static IEnumerable<Form> OpenForms()
         {
             foreach (Form form in Application.OpenForms) yield return form;
