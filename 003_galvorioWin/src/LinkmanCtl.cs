@@ -216,29 +216,17 @@ namespace galvorio.Win
                 if (!Remind.Instance.showMessageQuestionLocalAutoClose("是否删除选中的联系人?", Remind.m_name, 3))
                     return;
 
+                // The ticked rows are collected first: deleting one removes it from the grid and
+                // shifts the rows after it.
+                System.Collections.Generic.List<DataRowView> ticked = new System.Collections.Generic.List<DataRowView>();
                 foreach (DataGridViewRow dr in dgvLinkman.Rows)
                 {
                     if (dr.Cells["gridSelect"].Value == null) continue;
                     if (dr.Cells["gridSelect"].Value.ToString() == "1")
-                    {
-                        // The grid row index equals the binding position because the grid shows
-                        // only bsLinkman's rows (AllowUserToAddRows is false).
-                        this.bsLinkman.Position = dr.Index;
-                        DataRowView drv = bsLinkman.Current as DataRowView;
-                        drv.Delete();
-                    }
+                        ticked.Add((DataRowView)dr.DataBoundItem);
                 }
-
-                foreach (DataGridViewRow dr in dgvLinkman.Rows)
-                {
-                    if (dr.Cells["gridSelect"].Value == null) continue;
-                    if (dr.Cells["gridSelect"].Value.ToString() == "1")
-                    {
-                        this.bsLinkman.Position = dr.Index;
-                        DataRowView drv = bsLinkman.Current as DataRowView;
-                        drv.Delete();
-                    }
-                }
+                foreach (DataRowView drv in ticked)
+                    drv.Delete();
                 return;
                 
             }
@@ -433,6 +421,7 @@ namespace galvorio.Win
                 newRow["MSN"] = "";
                 newRow["EntryID"] = drContacts["EntryID"];
                 newRow["updateTime"] = DateTime.Now.ToString("yyyy-MM-dd");
+                newRow["IsHide"] = "0";
                 m_dsLinkman.Tables["Linkman"].Rows.Add(newRow);
             }
 
@@ -618,6 +607,13 @@ namespace galvorio.Win
             }
         }
 
+        private void 隐藏ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (m_drv == null) return;
+            m_drv["IsHide"] = m_drv["IsHide"].ToString() == "1" ? "0" : "1";
+            saveLinkman(false);
+        }
+
         private void 与其QQ聊天ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (m_drv == null) return;
@@ -693,7 +689,8 @@ namespace galvorio.Win
                             dtRemind.Rows.Add(dr);
                         }
                     }
-                    if (drLinkman["BirthdayChineseRemind"].ToString() == "1")
+                    // A contact already greeted for the solar birthday is not queued again.
+                    if (drLinkman["BirthdayChineseRemind"].ToString() == "1" && dtRemind.Select("EntryId='" + drLinkman["EntryId"] + "'").Length == 0)
                     {
                         // Only the helper's text from index 6 onward is compared, so the first six
                         // characters play no part in the match.
@@ -714,7 +711,7 @@ namespace galvorio.Win
                             dtSMS.Rows.Add(dr);
                         }
                     }
-                    if (drLinkman["BirthdayChineseSMS"].ToString() == "1")
+                    if (drLinkman["BirthdayChineseSMS"].ToString() == "1" && dtSMS.Select("EntryId='" + drLinkman["EntryId"] + "'").Length == 0)
                     {
                         if (ChineseCalendarHelper.GetChineseDateTime(Convert.ToDateTime(drLinkman["Birthday"])).Substring(6) == ChineseCalendarHelper.GetChineseDateTime(DateTime.Now).Substring(6))
                         {
@@ -1137,6 +1134,7 @@ namespace galvorio.Win
             this.隐藏ToolStripMenuItem.Name = "隐藏ToolStripMenuItem";
             this.隐藏ToolStripMenuItem.Size = new System.Drawing.Size(162, 22);
             this.隐藏ToolStripMenuItem.Text = "隐藏";
+            this.隐藏ToolStripMenuItem.Click += new System.EventHandler(this.隐藏ToolStripMenuItem_Click);
             // 
             // LinkmanCtl
             // 

@@ -110,6 +110,25 @@ namespace galvorio.Tests
         }
 
         /// <summary>
+        /// Runs the action while a timer clicks the button with that text on the windows it opens.
+        /// </summary>
+        public static void Answering(string buttonText, Action action)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in new List<Form>(OpenForms()))
+                    foreach (Control control in form.Controls)
+                        if (control is Button && control.Text == buttonText && form.Visible)
+                            ((Button)control).PerformClick();
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+        }
+
+        /// <summary>
         /// Runs the action while a timer answers the file dialog it opens with that path.
         /// </summary>
         public static void ChoosingFile(string path, Action action)
