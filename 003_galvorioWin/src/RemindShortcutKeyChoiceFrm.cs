@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,7 +8,8 @@ using galvorio.Common;
 namespace galvorio.Win
 {
     /// <summary>
-    /// 一个快捷键对应多项时的选择窗口:列出该KeyId的各项,运行选中的一项(m_drv);Esc取消(返回No)
+    /// 一个快捷键对应多项时的选择窗口:列出该KeyId的各项,运行选中的一项(m_drv);Esc取消(返回No)。
+    /// 按m_funType也用来显示股票行情、股票提醒、中英文翻译和简洁的天气预报
     /// </summary>
     public class RemindShortcutKeyChoiceFrm : CForm
     {
@@ -47,11 +49,25 @@ namespace galvorio.Win
         public bool m_isSetCursorPos = true;
 
         private ListBox lstShortcutKey;
+        private LinkLabel lnkMore;
         private DataView m_dvShortcutKey;
+        private string m_city;
+        private DataTable m_dtWeather;
+
+        /// <summary>
+        /// 简洁的天气预报,dtWeather为天气的缓存
+        /// </summary>
+        public RemindShortcutKeyChoiceFrm(string city, DataTable dtWeather) : this()
+        {
+            m_city = city;
+            m_dtWeather = dtWeather;
+        }
 
         public RemindShortcutKeyChoiceFrm()
         {
             InitializeComponent();
+            this.Load += new EventHandler(RemindShortcutKeyChoiceFrm_Load);
+            lnkMore.LinkClicked += new LinkLabelLinkClickedEventHandler(lnkMore_LinkClicked);
             this.Shown += new EventHandler(RemindShortcutKeyChoiceFrm_Shown);
             this.FormClosed += delegate { Tag = "Close"; };
             lstShortcutKey.DoubleClick += delegate { choose(); };
@@ -68,7 +84,70 @@ namespace galvorio.Win
             this.KeyPreview = true;
             lstShortcutKey = new ListBox();
             lstShortcutKey.Dock = DockStyle.Fill;
+            lnkMore = new LinkLabel();
+            lnkMore.Dock = DockStyle.Bottom;
+            lnkMore.Visible = false;
             Controls.Add(lstShortcutKey);
+            Controls.Add(lnkMore);
+        }
+
+        /// <summary>
+        /// 股票行情、股票提醒、翻译、天气:列出内容,下方的链接打开股票设置或详细天气;取不到内容时抛出异常
+        /// </summary>
+        private void RemindShortcutKeyChoiceFrm_Load(object sender, EventArgs e)
+        {
+            if (m_funType == FunType.快捷键选择)
+                return;
+            lstShortcutKey.Items.Clear();
+            lnkMore.Visible = true;
+            lnkMore.Text = "股票设置";
+            if (m_funType == FunType.股票行情)
+            {
+                this.Text = "股票行情";
+                DataTable myStock = Remind.Instance.readXml(Remind.m_pathMyStock).Tables["MyStock"];
+                foreach (DataRow dr in myStock.Select("", "sorting"))
+                {
+                    string[] quote = Remind.Instance.getWebsource(Remind.m_AddressStock + dr["type"] + dr["code"]).Split(',');
+                    decimal price, close;
+                    if (quote.Length > 10 && decimal.TryParse(quote[3], out price) && decimal.TryParse(quote[2], out close) && close != 0)
+                        lstShortcutKey.Items.Add(dr["name"] + "  " + price + "  " + ((price - close) * 100 / close).ToString("+0.00;-0.00") + "%");
+                    else
+                        lstShortcutKey.Items.Add(dr["name"] + "  --");
+                }
+            }
+            else if (m_funType == FunType.股票提醒)
+            {
+                this.Text = "股票提醒";
+                foreach (DataRow dr in DsParam.Tables["ShortcutKey"].Rows)
+                    lstShortcutKey.Items.Add(dr["Do"]);
+            }
+            else if (m_funType == FunType.中英文翻译)
+            {
+                this.Text = "中英文翻译";
+                lnkMore.Visible = false;
+                string text = (m_translation ?? "").Trim();
+                string result = Remind.Instance.getWebsource(ConfigurationManager.AppSettings["TranslateUrl"] + "?q=" + Uri.EscapeDataString(text));
+                lstShortcutKey.Items.Add(text);
+                lstShortcutKey.Items.Add(result == "" ? "没有找到翻译" : result);
+            }
+            else if (m_funType == FunType.天气预报)
+            {
+                this.Text = "天气预报";
+                lnkMore.Text = "详细";
+                string[] today = NewWeather.FrmWeather.getWeather(m_city, m_dtWeather)[0].Split(',');
+                lstShortcutKey.Items.Add(string.Join("  ", today));
+            }
+        }
+
+        private void lnkMore_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            if (m_funType == FunType.天气预报)
+            {
+                DialogResult = DialogResult.No;
+                if (OnShowWeatherDetail != null) OnShowWeatherDetail();
+            }
+            else if (OnShowStockSet != null)
+                OnShowStockSet();
         }
 
         /// <summary>
@@ -113,7 +192,7 @@ namespace galvorio.Win
         /// </summary>
         private void choose()
         {
-            if (lstShortcutKey.SelectedIndex < 0)
+            if (m_funType != FunType.快捷键选择 || lstShortcutKey.SelectedIndex < 0)
                 return;
             m_drv = m_dvShortcutKey[lstShortcutKey.SelectedIndex];
             Hide();
