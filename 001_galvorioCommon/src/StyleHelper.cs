@@ -1,5 +1,7 @@
+using System;
 using System.Data;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace galvorio.Common
@@ -103,6 +105,17 @@ namespace galvorio.Common
                     control.ImeMode = ImeMode.On;
                 OpenControlIME(control.Controls);
             }
+        }
+
+        /// <summary>
+        /// 要保存的RTF:Mono的RichTextBox把0xFF以上的字符写成\'加3到4位十六进制(RTF的\'后只能有两位),
+        /// 读回时中文就乱了;这里改成\uN?。其它程序写的RTF原样返回
+        /// </summary>
+        public string portableRtf(string rtf)
+        {
+            if (!rtf.Contains("Mono RichTextBox"))
+                return rtf;
+            return Regex.Replace(rtf, @"\\'([0-9A-F]{3,4})", m => "\\u" + (short)Convert.ToInt32(m.Groups[1].Value, 16) + "?");
         }
 
         /// <summary>

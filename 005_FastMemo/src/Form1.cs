@@ -5,10 +5,11 @@ using System.Data;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using galvorio.Common;
 
 namespace FastMemo
 {
-    public class Form1 : Form
+    public class cForm1 : Form
     {
         #region private variable
         private const int WM_COPYDATA = 74; //0x004A
@@ -47,7 +48,19 @@ namespace FastMemo
         #region constructor
 
         //构造函数
-        public Form1()
+        /// <summary>
+        /// 用文件打开:文件的文字接在速记的后面(保存后才写入速记)
+        /// </summary>
+        public cForm1(string filePath) : this()
+        {
+            this.Load += delegate
+            {
+                richTextBox1.AppendText(System.IO.File.ReadAllText(filePath));
+                richTextBox1.SelectionStart = richTextBox1.Text.Length;
+            };
+        }
+
+        public cForm1()
         {
             if (isRepeatProcess("FastMemo"))
             {
@@ -239,7 +252,7 @@ namespace FastMemo
             // as saved.
             if (dr.Length > 0)
             {
-                dr[0]["MemoRtf"] = richTextBox1.Rtf;
+                dr[0]["MemoRtf"] = StyleHelper.Instance.portableRtf(richTextBox1.Rtf);
                 dr[0]["MemoContent"] = richTextBox1.Text;
             }
             xmlHelper.Instance.writeXMLDs(ds, xmlHelper.Instance.m_pathMenology);
@@ -426,8 +439,8 @@ namespace FastMemo
 
         /// <summary>
         /// Returns how many digit characters precede the marker: 1 for values 0–9, 2 for 10–99, 3
-        /// for 100–999. It returns 0 for 1000 and above, for a marker in the first five characters,
-        /// or when the preceding text is not a number. In the last case a message is shown first.
+        /// for 100–999. It returns 0 for 1000 and above or for a marker in the first five
+        /// characters. When the preceding text is not a number a message is shown and it returns -1.
         /// For "\n12^段落^", "\n12" parses to 12, so the result is 2.
         /// </summary>
         private int getParagraphNumber(string rtbText, int pos)
@@ -456,7 +469,7 @@ namespace FastMemo
             catch (Exception)
             {
                 MessageBox.Show("段落需要插入空白行中！");
-                return 0;
+                return -1;
             }
         }
 
@@ -572,7 +585,8 @@ namespace FastMemo
             string[] totalText = rtbText.Split(new string[] { "<*" }, StringSplitOptions.None);
             if (totalText.Length == 0 || totalText.Length == 1)
                 return;
-            int Lpos = 0, Rpos = 0;
+            // Each search starts two characters past the previous hit, so the first starts at 0.
+            int Lpos = -2, Rpos = -2;
             for (int i = 0; i < totalText.Length - 1; i++)
             {
                 string result = getFastMemoSubject(Lpos, Rpos);
@@ -611,20 +625,19 @@ namespace FastMemo
         private string getFastMemoSubject(int Lpos, int Rpos)
         {
             RichTextBox richTextBox1 = this.richTextBox1;
-            string rtbText = this.richTextBox1.Text.Trim();
+            // Offsets are taken in the text as it stands, since the caret is set from them.
+            string rtbText = this.richTextBox1.Text;
 
-            // Searches start two characters past the previous hit, so the first pass starts at
-            // offset 2 of the trimmed text.
             int LIndex = rtbText.IndexOf("<*", Lpos + 2);
             int RIndex = rtbText.IndexOf("*>", Rpos + 2);
             if (RIndex <= 2)
                 return "";
             // The length includes both markers. For "ab<*x*>", LIndex 2 and RIndex 5 give "<*x*>".
             // Subjects longer than 32 characters are not listed.
-            string RtfText = this.richTextBox1.Text.Trim().Substring(LIndex, (RIndex - LIndex) + 2);
+            string RtfText = rtbText.Substring(LIndex, (RIndex - LIndex) + 2);
             if (RtfText.Length > 32)
                 return "";
-            // The key is the start offset in the trimmed text. Because SortedList orders by key,
+            // The key is the start offset in the text. Because SortedList orders by key,
             // the combo lists subjects in text order.
             m_htFastMemo.Add(LIndex, RtfText);
 
@@ -673,7 +686,7 @@ namespace FastMemo
             RichTextBox richTextBox1 = this.richTextBox1;
             string subject = "发送选中文本 " + System.DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString();
 
-            galvorio.Win.SendMailSelectFrm frm = new galvorio.Win.SendMailSelectFrm("", "", "", subject, richTextBox1.SelectedRtf, false, true);
+            galvorio.Win.SendMailSelectFrm frm = new galvorio.Win.SendMailSelectFrm("", "", subject, StyleHelper.Instance.portableRtf(richTextBox1.SelectedRtf), true, false, false, false, false, true);
             frm.ShowDialog();
 
         }
@@ -813,7 +826,7 @@ namespace FastMemo
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(cForm1));
             this.richTextBox1 = new System.Windows.Forms.RichTextBox();
             this.tsMain = new System.Windows.Forms.ToolStrip();
             this.btnClose = new System.Windows.Forms.ToolStripButton();
