@@ -923,8 +923,8 @@ namespace galvorio.Win
             {
                 startTime = DateTime.Now;
                 timerFrm.Enabled = true;
-                pictureBox1.Image = Image.FromFile(Application.StartupPath + "\\Image\\" + m_ht[m_rd.Next(0, m_ht.Count)]);
-                this.BackgroundImage= Image.FromFile(Application.StartupPath + "\\Images\\backgroundImage\\" + m_htBackgroundImage[m_rd.Next(0, m_htBackgroundImage.Count)]);
+                pictureBox1.Image = Image.FromFile(Application.StartupPath + "/Image/" + m_ht[m_rd.Next(0, m_ht.Count)]);
+                this.BackgroundImage= Image.FromFile(Application.StartupPath + "/Images/backgroundImage/" + m_htBackgroundImage[m_rd.Next(0, m_htBackgroundImage.Count)]);
                 string VoiceUse = "";
                 string WhoRemind = "";
                 int iRate = 100;
@@ -995,8 +995,8 @@ namespace galvorio.Win
             {
                 startTime = DateTime.Now;
                 timerFrm.Enabled = true;
-                pictureBox1.Image = Image.FromFile(Application.StartupPath + "\\Image\\" + m_ht[m_rd.Next(0, m_ht.Count)]);
-                this.BackgroundImage = Image.FromFile(Application.StartupPath + "\\Images\\backgroundImage\\" + m_htBackgroundImage[m_rd.Next(0, m_htBackgroundImage.Count)]);
+                pictureBox1.Image = Image.FromFile(Application.StartupPath + "/Image/" + m_ht[m_rd.Next(0, m_ht.Count)]);
+                this.BackgroundImage = Image.FromFile(Application.StartupPath + "/Images/backgroundImage/" + m_htBackgroundImage[m_rd.Next(0, m_htBackgroundImage.Count)]);
                 string VoiceUse = "";
                 string WhoRemind = "";
                 int iRate = 100;
@@ -1361,7 +1361,7 @@ namespace galvorio.Win
         }
         private void RemindFrm_DoubleClick(object sender, EventArgs e)
         {
-            this.BackgroundImage = Image.FromFile(Application.StartupPath + "\\Images\\backgroundImage\\" + m_htBackgroundImage[m_rd.Next(0, m_htBackgroundImage.Count)]);
+            this.BackgroundImage = Image.FromFile(Application.StartupPath + "/Images/backgroundImage/" + m_htBackgroundImage[m_rd.Next(0, m_htBackgroundImage.Count)]);
         }
 
         void frm_OnSaveSuccess()
@@ -1536,7 +1536,7 @@ namespace galvorio.Win
         {
             int i = 0;
             m_ht.Clear();
-            DirectoryInfo dirDel = new DirectoryInfo(Application.StartupPath + "\\IMAGE");
+            DirectoryInfo dirDel = new DirectoryInfo(Application.StartupPath + "\\Image");
             FileInfo[] myFant = dirDel.GetFiles("*.jpg");
             foreach (FileInfo file in myFant)
             {
@@ -2149,7 +2149,7 @@ namespace galvorio.Win
         {
             try
             {
-                pictureBox1.Image = Image.FromFile(Application.StartupPath + "\\Image\\" + m_ht[m_rd.Next(0, m_ht.Count)]);
+                pictureBox1.Image = Image.FromFile(Application.StartupPath + "/Image/" + m_ht[m_rd.Next(0, m_ht.Count)]);
             }
             catch (Exception err)
             {
@@ -2739,22 +2739,22 @@ namespace galvorio.Win
         /// </summary>
         private void CreateInitDir()
         {
-            DirectoryInfo dir_SynTempAttach = new DirectoryInfo(Common.Remind.m_pathSynTempAttach);
+            DirectoryInfo dir_SynTempAttach = new DirectoryInfo(Common.Remind.Instance.m_pathSynTempAttach);
             if (!dir_SynTempAttach.Exists)
             {
                 dir_SynTempAttach.Create();
             }
-            DirectoryInfo dir_SynAttach = new DirectoryInfo(Common.Remind.m_pathSynAttach);
+            DirectoryInfo dir_SynAttach = new DirectoryInfo(Common.Remind.Instance.m_pathSynAttach);
             if (!dir_SynAttach.Exists)
             {
                 dir_SynAttach.Create();
             }
-            DirectoryInfo dir_SynAttachRec = new DirectoryInfo(Common.Remind.m_pathSynAttachRec);
+            DirectoryInfo dir_SynAttachRec = new DirectoryInfo(Common.Remind.Instance.m_pathSynAttachRec);
             if (!dir_SynAttachRec.Exists)
             {
                 dir_SynAttachRec.Create();
             }
-            DirectoryInfo dir_SynLog = new DirectoryInfo(Common.Remind.m_pathSynLog);
+            DirectoryInfo dir_SynLog = new DirectoryInfo(Common.Remind.Instance.m_pathSynLog);
             if (!dir_SynLog.Exists)
             {
                 dir_SynLog.Create();
