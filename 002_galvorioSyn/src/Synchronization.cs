@@ -353,6 +353,13 @@ namespace galvorio.Syn
                         ImportAttach();
                     }
                     catch { }
+                    finally
+                    {
+                        if (onDelgSynImportAAttach != null)
+                        {
+                            onDelgSynImportAAttach(true);
+                        }
+                    }
                    
                     break;
             }

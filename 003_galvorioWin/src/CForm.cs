@@ -434,8 +434,8 @@ namespace galvorio.Win
             {
                 // RemindService.exe is started only when the close goes ahead, the file is in the
                 // startup folder, and it is not already running.
-                if (System.IO.File.Exists(Application.StartupPath+@"\RemindService.exe") && !Remind.Instance.IsServiceRun("RemindService.exe"))
-                        Process.Start(Application.StartupPath + @"\RemindService.exe");
+                if (System.IO.File.Exists(Application.StartupPath+@"/RemindService.exe") && !Remind.Instance.IsServiceRun("RemindService.exe"))
+                        Process.Start(Application.StartupPath + @"/RemindService.exe");
             }
             // CloseForm returns false when the user declines the unsaved-edits prompt, and that
             // cancels the close.

@@ -267,6 +267,9 @@ namespace galvorio.Win
                         m_dtToRemindSet.Columns.Add(dc);
                         dc = new DataColumn("RemindContent");
                         m_dtToRemindSet.Columns.Add(dc);
+                        // 确认/忽略 record the shown rows, which needs these two columns as well.
+                        m_dtToRemindSet.Columns.Add("RemindSetId");
+                        m_dtToRemindSet.Columns.Add("IsHide");
                         DataRow dr = m_dtToRemindSet.NewRow();
                         dr["RemindSub"] = "afdsaf";
                         dr["RemindContent"] = content;
@@ -384,7 +387,7 @@ namespace galvorio.Win
                     {
                         galvorio.Common.Remind.Instance.delProcess("fastMemo.exe");
                         System.Diagnostics.Process process1 = new System.Diagnostics.Process();
-                        process1.StartInfo = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "\\fastMemo.exe", Common.Remind.m_paraGalvoRio);
+                        process1.StartInfo = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "/fastMemo.exe", Common.Remind.m_paraGalvoRio);
                         process1.Start();
                     }
                     else if (mystr.lpData.Equals("getShutdown")) {
@@ -448,7 +451,7 @@ namespace galvorio.Win
                             else if (drs[0]["Do"].ToString() == "S.系统快捷键--调用速记本" && drs[0]["KeyType"].ToString() == "S")
                             {
                                 System.Diagnostics.Process process1 = new System.Diagnostics.Process();
-                                process1.StartInfo = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "\\fastMemo.exe", Common.Remind.m_paraGalvoRio);
+                                process1.StartInfo = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "/fastMemo.exe", Common.Remind.m_paraGalvoRio);
                                 process1.Start();
                             }
                             else if (drs[0]["Do"].ToString() == "S.系统快捷键--调用提醒设置界面" && drs[0]["KeyType"].ToString() == "S")
@@ -1425,7 +1428,7 @@ namespace galvorio.Win
             catch
             {
                 Common.Remind.Instance.showMessage("网络无法访问或者天气服务出现问题", 3);
-                if (m_NewFrm != null && m_NewFrm.Tag.ToString() == "Open")
+                if (m_NewFrm != null && m_NewFrm.Tag != null && m_NewFrm.Tag.ToString() == "Open")
                 {
                     m_NewFrm.Close();
                     m_NewFrm.Dispose();
@@ -1803,8 +1806,6 @@ namespace galvorio.Win
                         m_dtShortcutKey.Rows.Add(drTemp);
                     }
                 }
-                m_dsRemind.Tables["ShortcutKey"].Clear();
-                m_dsRemind.Tables["ShortcutKey"].Merge(m_dtShortcutKey);
 
                 string KeyName1 = "";
                 string KeyName2 = "";
@@ -1820,6 +1821,8 @@ namespace galvorio.Win
                         continue;
                     KeyName1 = dr["KeyName1"].ToString();
                     KeyName2 = dr["KeyName2"].ToString();
+                    keyFlag1 = 0;
+                    keyFlag2 = 0;
                     foreach (DataRow dr1 in dtModifiers.Rows)
                     {
                         if (KeyName1.ToLower() == dr1["value"].ToString().ToLower())
@@ -1941,7 +1944,7 @@ namespace galvorio.Win
                 dt = dt.AddHours(Convert.ToDouble(row["Period"]));
                 ts = dt.Subtract(DateTime.Now);
                 if (ts.TotalHours < 0 && ts.TotalHours >= -1000)
-                    JustTimeFor(dt, row);
+                    dt = JustTimeFor(dt, row);
                 else if (ts.TotalHours < -1000)
                 {
                     dt = dealFixRemind(row);
@@ -1957,7 +1960,7 @@ namespace galvorio.Win
                 dt = dt.AddMonths(a);
                 ts = dt.Subtract(DateTime.Now);
                 if (ts.TotalHours < 0 && ts.TotalHours >= -1000)
-                    JustTimeFor(dt, row);
+                    dt = JustTimeFor(dt, row);
                 else if (ts.TotalHours < -1000)
                 {
                     dt = dealFixRemind(row);
@@ -1966,7 +1969,7 @@ namespace galvorio.Win
                 if (ts.TotalHours > 0)
                     m_dt = dt;
             }
-            return m_dt;
+            return dt;
         }
         private DateTime dealFixRemind(DataRow row)
         {
@@ -2242,7 +2245,13 @@ namespace galvorio.Win
                 DataTable dtEmail = m_dsRemind.Tables["EmailSet"];
                 if (dtEmail.Rows.Count == 0 || dtEmail.Rows[0]["IsUse"].ToString() == "0")
                 {
-                    addRemindRec("0");
+                    if (m_isMissRemind)
+                    {
+                        Remind.Instance.addRemindRecSingle(lblRemindSub.Text, lblRemindContent.Text, "0", "0", "0", "");
+                        m_isMissRemind = false;
+                    }
+                    else
+                        addRemindRec("0");
                     return;
                 }
                 DataRow dr2 = dtEmail.Rows[0];
@@ -2507,8 +2516,9 @@ namespace galvorio.Win
                         }
                         else if (dr["quietRemind"].ToString() == "1")
                         {
-                            m_dtToRemindSet = new DataTable();
-                            m_dtToRemindSet.Merge(dtTemp);
+                            // Quiet rows collect apart from the rows that pop up.
+                            if (m_dtToRemindSet == null || m_dtToRemindSet.Rows.Count == 0)
+                                m_dtToRemindSet = dtTemp.Clone();
                             DataRow drTemp = m_dtToRemindSet.NewRow();
                             drTemp.ItemArray = dr.ItemArray;
                             m_dtToRemindSet.Rows.Add(drTemp);
@@ -2687,6 +2697,8 @@ namespace galvorio.Win
                 syn.onDelgSynExport += new galvorio.Syn.Synchronization.delgSynExport(syn_onDelgSynExport);
                 syn.SynExport();
             }
+            else
+                Synchronization.isBusy = false;
         }
         private void syn_onDelgSynExport(ArrayList al)
         {
@@ -2719,11 +2731,11 @@ namespace galvorio.Win
             galvorio.Syn.Synchronization syn = new galvorio.Syn.Synchronization();
             syn.onDelgSynImportAAttach += new Synchronization.delgSynImportAAttach(syn_onDelgSynImportAAttach);
             syn.SynImportAttach();
-            Synchronization.isBusy = false;
         }
         private void syn_onDelgSynImportAAttach(bool bl)
         {
             Common.Remind.Instance.CallRemindSetCtl("reFreshDataSynImport");
+            Synchronization.isBusy = false;
         }
         #region 方法
 
@@ -2899,7 +2911,7 @@ namespace galvorio.Win
                     else if (dr[0]["Do"].ToString() == "S.系统快捷键--调用速记本" && dr[0]["KeyType"].ToString() == "S")
                     {
                         System.Diagnostics.Process process1 = new System.Diagnostics.Process();
-                        process1.StartInfo = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "\\fastMemo.exe", Common.Remind.m_paraGalvoRio);
+                        process1.StartInfo = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "/fastMemo.exe", Common.Remind.m_paraGalvoRio);
                         process1.Start();
                     }
                     else if (dr[0]["Do"].ToString() == "S.系统快捷键--调用提醒设置界面" && dr[0]["KeyType"].ToString() == "S")
@@ -2950,7 +2962,7 @@ namespace galvorio.Win
                         Common.Remind.Instance.beforeCopy();
                         Common.Remind.Instance.pressCopy(dr[0]["KeyName1"].ToString(), dr[0]["KeyName2"].ToString());
                         System.Windows.Forms.IDataObject iData1 = Clipboard.GetDataObject();
-                        string temp = (string)iData1.GetData(DataFormats.Text);
+                        string temp = (string)iData1.GetData(DataFormats.UnicodeText);
                         m_NewFrm = new RemindShortcutKeyChoiceFrm();
                         m_NewFrm.m_funType = FunType.中英文翻译;
                         m_NewFrm.m_translation = temp;
@@ -2960,6 +2972,7 @@ namespace galvorio.Win
                     else if (!File.Exists(dr[0]["Do"].ToString()) && !Directory.Exists(dr[0]["Do"].ToString()) && !dr[0]["Do"].ToString().ToLower().StartsWith("http://") && !dr[0]["Do"].ToString().ToLower().StartsWith("https://"))
                     {
                         Clipboard.SetText(dr[0]["Do"].ToString());
+                        Remind.Instance.pasteWin(dr[0]["KeyName1"].ToString(), dr[0]["KeyName2"].ToString());
                     }
                     else
                     {
@@ -2998,6 +3011,12 @@ namespace galvorio.Win
                     m_NewFrm = new RemindShortcutKeyChoiceFrm();
                     m_NewFrm.m_isSetCursorPos = false;
                     m_NewFrm.SetParam(para, m_dsRemind);
+                    m_NewFrm.m_dtShutdown = m_dtShutdown;
+                    m_NewFrm.m_dt5Remind = m_dt5Remind;
+                    m_NewFrm.OnShortcutKeyForSendMail += new RemindShortcutKeyChoiceFrm.shortcutKeyForSendMailHandle(m_NewFrm_OnShortcutKeyForSendMail);
+                    m_NewFrm.OnDtShunDown += new RemindShortcutKeyChoiceFrm.dtShunDown(m_NewFrm_OnDtShunDown);
+                    m_NewFrm.OnDt5Remind += new RemindShortcutKeyChoiceFrm.dt5Remind(m_NewFrm_On5DtRemind);
+                    m_NewFrm.OnShowStockSet += new RemindShortcutKeyChoiceFrm.showStockSetHandle(showStockSet);
                     m_NewFrm.OnReFreshData += new RemindShortcutKeyChoiceFrm.reFreshDataHandle(frm_OnSaveSuccess);
                     m_NewFrm.OnShowWeather += new RemindShortcutKeyChoiceFrm.showWeatherHandle(showWeatherDetail);
                     m_NewFrm.OnShowStock += new RemindShortcutKeyChoiceFrm.showStockHandle(showStock);
@@ -3396,7 +3415,7 @@ namespace galvorio.Win
             int iserver = 0;
             string[,] serverarray = new string[14, 2];
             // 官方的IP
-            int[] array = { 3, 2, 4, 8, 9, 6, 11, 5, 10, 0, 1, 7, 12 };
+            int[] array = { 3, 2, 4, 8, 9, 6, 11, 5, 10, 0, 1, 7, 12, 13 };
             serverarray[0, 0] = "time-a.nist.gov";
             serverarray[0, 1] = "129.6.15.28";
             serverarray[1, 0] = "time-b.nist.gov";
@@ -3431,7 +3450,7 @@ namespace galvorio.Win
             int recv = 0;
 
             System.Net.Sockets.TcpClient myTcpClient = new System.Net.Sockets.TcpClient();
-            for (int i = 0; i < 13; i++)
+            for (int i = 0; i < array.Length; i++)
             {
                 server = serverarray[array[i], 1];
                 iserver = i;
@@ -3450,7 +3469,7 @@ namespace galvorio.Win
                     continue;
                 }
             }
-            if (iserver == 12)
+            if (recv == 0)//没有一个授时服务器回答
             {
                 return DateTime.Now;
             }

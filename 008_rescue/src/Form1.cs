@@ -78,9 +78,9 @@ namespace rescue
             else if (btnRescue.Text == "启动云子守护")
             {
                 // If it is absent, the caption stays unchanged.
-                if (File.Exists(Application.StartupPath + "\\RemindService.exe"))
+                if (File.Exists(Application.StartupPath + "/RemindService.exe"))
                 {
-                    Process.Start(Application.StartupPath + "\\RemindService.exe");
+                    Process.Start(Application.StartupPath + "/RemindService.exe");
                     MessageBox.Show("启动成功");
                     btnRescue.Text = "关闭";
                 }
