@@ -57,11 +57,14 @@ namespace rescue
             foreach (Process currentProc in vbProc)
             {
                 // Process names carry no extension, so ".exe" is appended and both sides
-                // lowercased; every matching instance is killed.
-                if (currentProc.ProcessName.ToLower() + ".exe" == ProcessName.ToLower())
+                // lowercased; every matching instance is killed. Under Mono a program runs as the
+                // mono binary with its exe among the arguments, and lists its threads as null.
+                string cmdline = "/proc/" + currentProc.Id + "/cmdline";
+                if (currentProc.ProcessName.ToLower() + ".exe" == ProcessName.ToLower() || (File.Exists(cmdline) && Array.IndexOf(File.ReadAllText(cmdline).Split('\0', '/', '\\'), ProcessName) >= 0))
                 {
                     for (int intIdx = 0; intIdx < currentProc.Threads.Count; intIdx++)
-                        currentProc.Threads[intIdx].Dispose();
+                        if (currentProc.Threads[intIdx] != null)
+                            currentProc.Threads[intIdx].Dispose();
                     currentProc.Kill();
                 }
             }

@@ -22,8 +22,13 @@ namespace galvorio.Tests
         static Button Button(Form form) { return (Button)form.Controls["btnRescue"]; }
 
         [Test]
-        public void OpeningRestoresTheBackupsThatExist()
+        public void OpeningStopsTheServiceAndRestoresTheBackupsThatExist()
         {
+            string service = TestEnv.PathOf("RemindService.exe");
+            File.Copy(TestEnv.PathOf("dialogFrm.exe"), service, true);
+            // Started through a shell that exits, so the service is not a child of the tests.
+            System.Diagnostics.Process.Start("sh", "-c \"mono '" + service + "' remindTime:60 &\"");
+            Assert.IsNotNull(TestEnv.WaitRunning("RemindService.exe"));
             using (rescue.Form1 form = new rescue.Form1())
             {
                 form.Show();
@@ -31,6 +36,9 @@ namespace galvorio.Tests
                 Assert.AreEqual("live menology", File.ReadAllText(Path.Combine(m_config, "Menology.config")));
                 Assert.AreEqual("复原系统", Button(form).Text);
             }
+            System.Threading.Thread.Sleep(300);
+            Assert.IsEmpty(TestEnv.Running("RemindService.exe"), "the service is stopped first");
+            File.Delete(service);
         }
 
         [Test]
