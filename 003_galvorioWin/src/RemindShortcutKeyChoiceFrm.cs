@@ -107,7 +107,7 @@ namespace galvorio.Win
                 DataTable myStock = Remind.Instance.readXml(Remind.m_pathMyStock).Tables["MyStock"];
                 foreach (DataRow dr in myStock.Select("", "sorting"))
                 {
-                    string[] quote = Remind.Instance.getWebsource(Remind.m_AddressStock + dr["type"] + dr["code"]).Split(',');
+                    string[] quote = Remind.Instance.getStockQuote(dr["type"].ToString() + dr["code"]);
                     decimal price, close;
                     if (quote.Length > 10 && decimal.TryParse(quote[3], out price) && decimal.TryParse(quote[2], out close) && close != 0)
                         lstShortcutKey.Items.Add(dr["name"] + "  " + price + "  " + ((price - close) * 100 / close).ToString("+0.00;-0.00") + "%");

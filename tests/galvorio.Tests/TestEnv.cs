@@ -45,19 +45,27 @@ namespace galvorio.Tests
             galvorio.Common.Remind.Instance.writeXMLDs(ds, file);
         }
 
+        /// <summary>The running processes whose arguments name that exe: pid and command line.</summary>
+        static Dictionary<int, string> Processes(string exeName)
+        {
+            Dictionary<int, string> found = new Dictionary<int, string>();
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                int pid;
+                string cmd;
+                if (!int.TryParse(Path.GetFileName(dir), out pid)) continue;
+                try { cmd = File.ReadAllText(Path.Combine(dir, "cmdline")); }
+                catch { continue; }
+                if (Array.IndexOf(cmd.Split('\0', '/', '\\'), exeName) >= 0)
+                    found[pid] = cmd.Replace('\0', ' ');
+            }
+            return found;
+        }
+
         /// <summary>Command lines of the running processes whose arguments name that exe.</summary>
         public static List<string> Running(string exeName)
         {
-            List<string> found = new List<string>();
-            foreach (string dir in Directory.GetDirectories("/proc"))
-            {
-                string cmd;
-                try { cmd = File.ReadAllText(Path.Combine(dir, "cmdline")); }
-                catch { continue; }
-                foreach (string part in cmd.Split('\0', '/', '\\'))
-                    if (part == exeName) { found.Add(cmd.Replace('\0', ' ')); break; }
-            }
-            return found;
+            return new List<string>(Processes(exeName).Values);
         }
 
         /// <summary>Waits until a process of that exe runs; its command line, or null.</summary>
@@ -74,16 +82,9 @@ namespace galvorio.Tests
 
         public static void Kill(string exeName)
         {
-            foreach (string dir in Directory.GetDirectories("/proc"))
-            {
-                int pid;
-                if (!int.TryParse(Path.GetFileName(dir), out pid) || pid == System.Diagnostics.Process.GetCurrentProcess().Id) continue;
-                string cmd;
-                try { cmd = File.ReadAllText(Path.Combine(dir, "cmdline")); }
-                catch { continue; }
-                if (Array.IndexOf(cmd.Split('\0', '/', '\\'), exeName) >= 0)
+            foreach (int pid in Processes(exeName).Keys)
+                if (pid != System.Diagnostics.Process.GetCurrentProcess().Id)
                     try { System.Diagnostics.Process.GetProcessById(pid).Kill(); } catch { }
-            }
         }
 
         /// <summary>
