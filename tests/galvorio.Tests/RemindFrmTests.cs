@@ -199,6 +199,31 @@ namespace galvorio.Tests
             Assert.IsTrue(m_frm.IsDisposed || !m_frm.Visible, "the service closes after ExitWindowsEx");
         }
 
+        [Test]
+        public void TrialCheckWritesItsRecordAndRefusesWhenOver()
+        {
+            string ini = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".galvorio-win.ini");
+            string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
+            try
+            {
+                File.Delete(ini);
+                Start();
+                TestEnv.ClosingMessageBoxes(() => Call(m_frm, "timerValidate_Tick", null, EventArgs.Empty));
+                StringAssert.Contains("初始时间=" + DateTime.Now.ToShortDateString(), File.ReadAllText(ini), "a first start writes the record");
+                Assert.IsTrue(Remind.m_isValidate);
+
+                File.WriteAllText(ini, "[王五提醒注册信息]\n是否注册=false\n初始时间=" + DateTime.Now.AddDays(-2000).ToShortDateString() + "\n");
+                var shown = TestEnv.ClosingMessageBoxes(() => Call(m_frm, "timerValidate_Tick", null, EventArgs.Empty));
+                Assert.IsFalse(Remind.m_isValidate);
+                CollectionAssert.Contains(shown, Remind.m_inValidateTip);
+            }
+            finally
+            {
+                Remind.m_isValidate = true;
+                if (saved == null) File.Delete(ini); else File.WriteAllText(ini, saved);
+            }
+        }
+
         void Send(string text)
         {
             Remind.COPYDATASTRUCT cds = Remind.copyData(text);
