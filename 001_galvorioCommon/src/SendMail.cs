@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using MailKit.Net.Pop3;
 using MailKit.Net.Smtp;
 using MailKit.Security;
@@ -135,7 +136,7 @@ namespace galvorio.Common
                             attachPath = path;
                     }
                     bool isHtml = message.TextBody == null && message.HtmlBody != null;
-                    dt.Rows.Add(uids[i], message.Subject ?? "", isHtml ? message.HtmlBody : (message.TextBody ?? ""), message.From.ToString(),
+                    dt.Rows.Add(uids[i], message.Subject ?? "", isHtml ? message.HtmlBody : (message.TextBody ?? ""), string.Join(";", message.From.Mailboxes.Select(m => m.Address)),
                         message.Date.LocalDateTime.ToString("yyyy-MM-dd HH:mm"), isHtml ? "1" : "0", attachPath);
                 }
                 client.Disconnect(true);

@@ -31,7 +31,10 @@ namespace galvorio.Common
             if (toolStrip == null)
                 return;
             toolStrip.GripStyle = ToolStripGripStyle.Hidden;
-            toolStrip.RenderMode = ToolStripRenderMode.System;
+            // Mono的ToolStrip不理RightToLeft,从左排起;各项靠右时与Windows一样从右边排起
+            if (toolStrip.RightToLeft == RightToLeft.Yes && Type.GetType("Mono.Runtime") != null)
+                foreach (ToolStripItem item in toolStrip.Items)
+                    item.Alignment = ToolStripItemAlignment.Right;
         }
 
         public void SetStyle(DataGridView grid)
@@ -109,12 +112,13 @@ namespace galvorio.Common
 
         /// <summary>
         /// 要保存的RTF:Mono的RichTextBox把0xFF以上的字符写成\'加3到4位十六进制(RTF的\'后只能有两位),
-        /// 读回时中文就乱了;这里改成\uN?。其它程序写的RTF原样返回
+        /// 读回时中文就乱了;这里改成\uN?。它在最后一行后也写\par,读回就多一个换行;这里去掉。其它程序写的RTF原样返回
         /// </summary>
         public string portableRtf(string rtf)
         {
             if (!rtf.Contains("Mono RichTextBox"))
                 return rtf;
+            rtf = Regex.Replace(rtf, @"\\par\s*}\s*$", "}");
             return Regex.Replace(rtf, @"\\'([0-9A-F]{3,4})", m => "\\u" + (short)Convert.ToInt32(m.Groups[1].Value, 16) + "?");
         }
 

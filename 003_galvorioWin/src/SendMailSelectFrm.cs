@@ -47,13 +47,16 @@ namespace galvorio.Win
                 else
                 {
                     rtxtContent.BringToFront();
+                    // Mono's Rtf setter takes plain text too, dropping every character above 0xFF.
+                    if (!content.StartsWith(@"{\rtf"))
+                        throw new ArgumentException(content);
                     rtxtContent.Rtf = content;
                 }
             }
             catch
             {
-                // The Rtf setter throws on text that is not RTF, so the content is shown as plain
-                // text instead.
+                // Windows' Rtf setter throws on text that is not RTF, as does the check above, so the
+                // content is shown as plain text instead.
                 rtxtContent.Text = content;
             }
             btnEmailSet.Visible = false;
@@ -114,6 +117,8 @@ namespace galvorio.Win
             m_isSend = isSend;
             try
             {
+                if (!content.StartsWith(@"{\rtf"))
+                    throw new ArgumentException(content);
                 rtxtContent.Rtf = content;
             }
             catch

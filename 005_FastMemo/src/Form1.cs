@@ -86,6 +86,7 @@ namespace FastMemo
             else
             {
                 InitializeComponent();
+                StyleHelper.Instance.SetStyle(tsMain);
                 tsMain.BackColor = lblSubject.BackColor = Color.FromArgb(230, 244, 255);
             }
         }
@@ -357,7 +358,7 @@ namespace FastMemo
                 m_frmMaxFastMemo = new Form();
                 m_rtbMaxFastMemo = new RichTextBox();
                 m_rtbMaxFastMemo.Name = "max";
-                m_rtbMaxFastMemo.Rtf = richTextBox1.Rtf;
+                m_rtbMaxFastMemo.Rtf = StyleHelper.Instance.portableRtf(richTextBox1.Rtf);
                 m_rtbMaxFastMemo.Dock = DockStyle.Fill;
                 m_rtbMaxFastMemo.MouseUp += new MouseEventHandler(richTextBox1_MouseUp);
                 m_rtbMaxFastMemo.LinkClicked += new LinkClickedEventHandler(richTextBox1_LinkClicked);
@@ -377,12 +378,14 @@ namespace FastMemo
             else
             {
                 if (richTextBox1.Rtf != m_rtbMaxFastMemo.Rtf)
-                    richTextBox1.Rtf = m_rtbMaxFastMemo.Rtf;
+                    richTextBox1.Rtf = StyleHelper.Instance.portableRtf(m_rtbMaxFastMemo.Rtf);
                 richTextBox1.SelectionStart = m_rtbMaxFastMemo.SelectionStart;
                 richTextBox1.SelectionLength = m_rtbMaxFastMemo.SelectionLength;
                 // Set to Normal before disposing so the Maximized check in richTextBox1_MouseUp
                 // stops hiding 插入段落.
                 m_frmMaxFastMemo.WindowState = FormWindowState.Normal;
+                // Closed first: under Mono a modal form only disposed leaves the memo disabled.
+                m_frmMaxFastMemo.Close();
                 m_frmMaxFastMemo.Dispose();
             }
         }

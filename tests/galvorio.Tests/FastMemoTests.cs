@@ -174,6 +174,24 @@ namespace galvorio.Tests
             }
         }
 
+        [Test]
+        public void FullScreenAndBackKeepsTheNote()
+        {
+            Notes("全屏看的速记");
+            using (cForm1 form = new cForm1())
+            {
+                form.Show();
+                string text = Editor(form).Text;
+                Timer timer = new Timer { Interval = 200 };
+                timer.Tick += delegate { timer.Stop(); Call(form, "全屏ToolStripMenuItem_Click", null, EventArgs.Empty); };
+                timer.Start();
+                Call(form, "全屏ToolStripMenuItem_Click", null, EventArgs.Empty);
+                timer.Dispose();
+                Assert.AreEqual(text, Editor(form).Text);
+                Assert.IsTrue(form.Enabled, "the memo is usable again");
+            }
+        }
+
         static string RunMain(params string[] args)
         {
             string text = null;

@@ -84,6 +84,15 @@ namespace galvorio.Tests
         }
 
         [Test]
+        public void NewMailKeepsTheChineseSignature()
+        {
+            WinMethod.Instance.showSendMailSelectFrm();
+            SendMailSelectFrm form = (SendMailSelectFrm)Application.OpenForms[Application.OpenForms.Count - 1];
+            Assert.AreEqual("\n\n\n--甲", Field<RichTextBox>(form, "rtxtContent").Text);
+            form.Close();
+        }
+
+        [Test]
         public void EmailSettingsSavedAreWhatMailUses()
         {
             int saved = 0;

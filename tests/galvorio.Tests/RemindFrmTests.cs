@@ -45,7 +45,7 @@ namespace galvorio.Tests
             foreach (Form form in Application.OpenForms) yield return form;
         }
 
-        static T Field<T>(object owner, string name) { return (T)typeof(RemindFrm).GetField(name, Any).GetValue(owner); }
+        static T Field<T>(object owner, string name) { return (T)owner.GetType().GetField(name, Any).GetValue(owner); }
         static object Call(object owner, string method, params object[] args) { return typeof(RemindFrm).GetMethod(method, Any).Invoke(owner, args); }
         static string Now(int minutes = 0) { return DateTime.Now.AddMinutes(minutes).ToString("yyyy-MM-dd HH:mm"); }
 
@@ -296,6 +296,25 @@ namespace galvorio.Tests
                 Assert.DoesNotThrow(() => Send(quiet), quiet);
             // ImportDBFromEmail's thread hands its work back to the window's thread.
             for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(50); }
+        }
+
+        [Test]
+        public void ReceivedMailIsRepliedToItsSender()
+        {
+            TestEnv.SetRow(Remind.m_pathRemind, "EmailSet", "IsUse", "1", "pop", Servers.MailHost,
+                "serverusername", "a@galvorio.test", "pwd", "apass");
+            Servers.EmptyMailbox("a@galvorio.test", "apass");
+            SendMail.Smtp = Servers.MailHost;
+            SendMail.Instance.sendmail("b@galvorio.test", "小陈", "聚餐", new System.Collections.ArrayList(),
+                new System.Collections.ArrayList { "a@galvorio.test" }, "周五晚上六点见", new System.Collections.ArrayList());
+            Servers.WaitForMail("a@galvorio.test", "apass", 1);
+            Remind.Instance.addRemindRecMutile(SendMail.Instance.receiveEmail());
+            Start();
+            Send(Remind.m_isReceiveEmail);
+            Remind.m_isReceiveEmail = "";
+            SendMailSelectFrm reply = Opened<SendMailSelectFrm>();
+            Assert.AreEqual("b@galvorio.test", Field<ComboBox>(reply, "cbxToEmailR").Text);
+            StringAssert.Contains("周五晚上六点见", Field<RichTextBox>(reply, "rtxtContent").Text);
         }
 
         void HotKey(int id)
