@@ -231,7 +231,15 @@ namespace galvorio.Win
             }
             else if (todo.StartsWith("S.系统快捷键--"))
             {
-                // 其它系统快捷键由提醒窗口在单独的按键上运行
+                // 其它系统快捷键:提醒窗口像这一行单独在它的按键上时那样运行它
+                DataTable row = drv.Row.Table.Clone();
+                row.ImportRow(drv.Row);
+                foreach (Form form in Application.OpenForms)
+                    if (form is RemindFrm)
+                    {
+                        ((RemindFrm)form).shortcutKey(row, drv["KeyName1"].ToString(), drv["KeyName2"].ToString());
+                        break;
+                    }
             }
             else if (!todo.Contains(@"\") && !todo.Contains("http://") && !todo.Contains("https://"))
             {

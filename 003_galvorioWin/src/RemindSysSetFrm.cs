@@ -899,6 +899,9 @@ namespace galvorio.Win
             this.m_config.Save(ConfigurationSaveMode.Full);
             ConfigurationManager.RefreshSection("appSettings");
 
+            // Only this window's tables change, in the file as it stands now: the dialogs and the
+            // service may have written it since Load.
+            this.m_dsWorkDate = Remind.Instance.readXml(Remind.m_pathRemind);
             // Merge gives dt the WorkDate columns, and Clear empties the rows while keeping the
             // schema. The checked days are then added in Monday to Sunday order.
             DataTable dt = new DataTable();

@@ -317,6 +317,30 @@ namespace galvorio.Tests
             StringAssert.Contains("周五晚上六点见", Field<RichTextBox>(reply, "rtxtContent").Text);
         }
 
+        [Test]
+        public void ChooserRunsTheSystemRowPicked()
+        {
+            DataSet ds = Data();
+            ds.Tables["ShortcutKey"].Rows.Add("9", "ALT", "K", "1", "hello", "", "0", "2020-01-01 00:00:00");
+            ds.Tables["ShortcutKey"].Rows.Add("9", "ALT", "K", "1", "S.系统快捷键--调用速记本", "S", "0", "2021-01-01 00:00:00");
+            Remind.Instance.writeXMLDs(ds, Remind.m_pathRemind);
+            Start();
+            TestEnv.Kill("fastMemo.exe");
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                RemindShortcutKeyChoiceFrm chooser = Opened<RemindShortcutKeyChoiceFrm>();
+                if (chooser == null || !chooser.Visible) return;
+                timer.Stop();
+                chooser.GetType().GetMethod("lstShortcutKey_KeyDown", Any).Invoke(chooser, new object[] { null, new KeyEventArgs(Keys.D1) });
+            };
+            timer.Start();
+            m_frm.shortcutKey(Data().Tables["ShortcutKey"], "ALT", "K");
+            timer.Dispose();
+            StringAssert.Contains(Remind.m_paraGalvoRio, TestEnv.WaitRunning("fastMemo.exe"), "调用速记本, the latest row, is listed first");
+            TestEnv.Kill("fastMemo.exe");
+        }
+
         void HotKey(int id)
         {
             object[] message = { Message.Create(m_frm.Handle, 0x312, (IntPtr)id, IntPtr.Zero) };

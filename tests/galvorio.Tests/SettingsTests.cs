@@ -80,6 +80,30 @@ namespace galvorio.Tests
             });
         }
 
+        [Test]
+        public void DialogSavesOutliveALaterSaveAndTheirTipsGo()
+        {
+            TestEnv.KeepingAppConfig(() =>
+            {
+                using (RemindSysSetFrm form = new RemindSysSetFrm())
+                using (SetPasswordFrm password = new SetPasswordFrm())
+                {
+                    form.Show();
+                    password.Show();
+                    Field<TextBox>(password, "txtNew").Text = "新密码";
+                    Field<TextBox>(password, "txtConfirm").Text = "别的";
+                    Field<Button>(password, "btnSave").PerformClick();
+                    Field<TextBox>(password, "txtConfirm").Text = "新密码";
+                    Field<Button>(password, "btnSave").PerformClick();
+                    Field<ToolStripButton>(form, "btnConfrim").PerformClick();
+                    Assert.AreEqual("1", Data().Tables["CommonInfo"].Rows[0]["isPChange"], "the password set after the window opened stays");
+                    for (DateTime end = DateTime.Now.AddSeconds(3.5); DateTime.Now < end; System.Threading.Thread.Sleep(50))
+                        Application.DoEvents();
+                    Assert.AreEqual("设置密码", password.Text, "the tip before the last goes too");
+                }
+            });
+        }
+
         static ArrayList Days()
         {
             ArrayList days = new ArrayList();
