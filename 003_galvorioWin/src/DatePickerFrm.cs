@@ -12,14 +12,15 @@ namespace galvorio.Win
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
-        /// 127x21 fits the 109-wide picker plus the 19-wide button at x=108.
+        /// The size fits the 109-wide picker plus the 19-wide button at x=108: 127x21, or as the
+        /// runtime scaled them (Mono).
         /// </summary>
         public DatePickerFrm()
         {
             InitializeComponent();
             this.BackColor = Color.White;
-            this.Width = 127;
-            this.Height = 21;
+            this.Width = button1.Right;
+            this.Height = button1.Bottom;
             this.button1.Click += new EventHandler(button1_Click);
             // Closing the dropdown commits the value as well, so picking a date finishes the popup
             // at once.
