@@ -80,7 +80,9 @@ namespace galvorio.Win
 					// 有效功能列表
 					int i = 0;; 
 					// Ids are trimmed here, so FuncEnabled and OperateEnabled match only an exact,
-					// unpadded id. Ids are appended to the lists, which are not emptied here.
+					// unpadded id. The lists are emptied first, so only the given ids stay.
+					m_FuncList.Clear();
+					m_OperateList.Clear();
 					for(i = 0; i < m_FuncDataSet.Tables["SYS_Func"].Rows.Count; i ++)
 					{
 						// 功能列表

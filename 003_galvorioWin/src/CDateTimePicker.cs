@@ -182,13 +182,13 @@ namespace galvorio.Win
             }
             set
             {
-                // Only the fields change here. Value and ValueChanged stay as they are until
+                // Value follows the box (today, or DBNull). ValueChanged stays as it is until
                 // SetBindValue next runs.
                 chkDate.Checked = value;
                 if (value)
-                    SetControlsText(DateTime.Today);
+                    Value = DateTime.Today;
                 else
-                    SetControlsText(DBNull.Value);
+                    Value = DBNull.Value;
             }
         }
         /// <summary>
@@ -547,6 +547,9 @@ namespace galvorio.Win
             if (!m_MonthFocused)
                 return;
             string tTxtMonth = txtMonth.Text.Trim();
+            // A first "0" waits for its second digit; the value is taken then.
+            if (tTxtMonth == "0")
+                return;
             if (tTxtMonth.Length >= 1)
             {
                 int tMonth = Convert.ToInt32(tTxtMonth);
@@ -615,6 +618,9 @@ namespace galvorio.Win
             if (!m_DayFocused)
                 return;
             string tTxtDay = txtDay.Text.Trim();
+            // A first "0" waits for its second digit; the value is taken then.
+            if (tTxtDay == "0")
+                return;
             if (tTxtDay.Length >= 1)
             {
                 int tDay = Convert.ToInt32(tTxtDay);

@@ -303,8 +303,9 @@ namespace galvorio.Win
 
 
         /// <summary>
-        /// Text and caption are passed to MessageBox.Show unchanged. No resource lookup happens on
-        /// this path, so keys arrive as their literal strings.
+        /// The parameters fill the text's placeholders ({0}, {1}, ...); the caption is passed to
+        /// MessageBox.Show unchanged. No resource lookup happens on this path, so keys arrive as
+        /// their literal strings.
         /// </summary>
         private static DialogResult ShowMessage(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton,string[] param)
         {
@@ -313,7 +314,7 @@ namespace galvorio.Win
             if (string.IsNullOrEmpty(text))
                 return DialogResult.None;
 
-            string gtext = text;
+            string gtext = param == null || param.Length == 0 ? text : string.Format(text, param);
             string gcaption = caption;
 
             return MessageBox.Show(gtext, gcaption, buttons, icon, defaultButton);

@@ -25,7 +25,7 @@ namespace galvorio.Win {
             if (!this.DesignMode)                   // 确认是否在设计模式运行
             {
                 // With the default 2 decimal places, the box starts as "0.00".
-                this.Text = GetDefaultNumber();
+                this.Value = GetDefaultNumber();
 
                 this.KeyDown += new System.Windows.Forms.KeyEventHandler(CNumericBox_KeyDown);
                 this.KeyUp += new System.Windows.Forms.KeyEventHandler(CNumericBox_KeyUp);

@@ -237,6 +237,8 @@ namespace galvorio.Win
         {
             e.DrawBackground();
             e.DrawFocusRectangle();
+            // An empty or unfocused list is drawn with index -1: there is no item to draw.
+            if (e.Index < 0) return;
             string strSelect = (sender as ListBox).Items[e.Index].ToString();
             if (string.IsNullOrEmpty(strSelect)) return;
             string[] item = strSelect.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);

@@ -638,14 +638,12 @@ namespace galvorio.Win
 
         public void timerBirthday_Tick()
         {
-            // Any exception ends the tick without a message and skips the save at the end.
+            // An exception ends the tick with a message; the greetings sent before it are saved.
             try
             {
-                // Reloads the store into a new DataSet. bsLinkman is not rebound here, so the grid
-                // keeps the previous set, and edits pending in it are not part of the save at the
-                // end.
-                m_dsLinkman = new DataSet();
-                m_dsLinkman.Merge(Remind.Instance.readXml(Remind.m_pathRemind));
+                // Reloads the store and binds the grid to it, so the grid, later saves and adds
+                // all work on the one set.
+                reFresh();
                 m_dsLinkman.AcceptChanges();
                 DataTable dtRemind = new DataTable();
                 DataColumn dc;
@@ -660,6 +658,9 @@ namespace galvorio.Win
                 foreach (DataRow drLinkman in m_dsLinkman.Tables["Linkman"].Rows)
                 {
                     if (drLinkman["Birthday"] == null || drLinkman["Birthday"].ToString() == "") continue;
+                    // A birthday that is no date is skipped like an empty one.
+                    DateTime birthday;
+                    if (!DateTime.TryParse(drLinkman["Birthday"].ToString(), out birthday)) continue;
                     // Birthdays more than 36500 days (about 100 years) from today, in either
                     // direction, are treated as unset and skipped.
                     TimeSpan ts = Convert.ToDateTime(drLinkman["Birthday"]).Subtract(DateTime.Now);
@@ -799,7 +800,11 @@ namespace galvorio.Win
                 // loop reads on later ticks.
                 saveLinkman(false);
             }
-            catch { }
+            catch (Exception err)
+            {
+                saveLinkman(false);
+                Remind.Instance.showMessageLocalAutoClose(err.Message, Remind.m_name, 3);
+            }
 
         }
 

@@ -164,7 +164,18 @@ namespace galvorio.Win
                 transparentPanel1.Refresh();
                 return;
             }
-            string ticketLine = getTicketLine();
+            string ticketLine;
+            // A direction with no configured row, or a FunType that does not parse, shows as an
+            // invalid stroke, as the release path treats it.
+            try
+            {
+                ticketLine = getTicketLine();
+            }
+            catch
+            {
+                ticketLine = "无效动作";
+                transparentPanel1.ArrowLine = "";
+            }
             if (m_lastTick != ticketLine)
             {
                 m_lastTick = ticketLine;

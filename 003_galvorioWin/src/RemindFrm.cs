@@ -3193,9 +3193,10 @@ namespace galvorio.Win
             try
             {
 
-                MouseHookProcedure = new HookProc(MouseHookProc);//自定义钩子对象
                 if (hMouseHook == 0)
                 {
+                    // The delegate the installed hook calls is kept until the hook is removed.
+                    MouseHookProcedure = new HookProc(MouseHookProc);//自定义钩子对象
                     hMouseHook = SetWindowsHookEx(WH_MOUSE_LL, MouseHookProcedure, GetModuleHandle(Process.GetCurrentProcess().MainModule.ModuleName), 0);
                     if (hMouseHook == 0)//启动失败
                     {

@@ -853,12 +853,10 @@ namespace galvorio.Win
 
 		private void btnConfrim_Click(object sender, EventArgs e)
 		{
-            // checkSave runs only when timed shutdown is checked.
-            if (this.chkForceClose.Checked)
-            {
-                if (!checkSave())
-                    return;
-            }
+            // checkSave runs before anything is saved; it checks the shutdown time only when
+            // timed shutdown is checked.
+            if (!checkSave())
+                return;
 
             if (this.chkVoiceUse.Checked)
                 this.m_config.AppSettings.Settings["VoiceUse"].Value = "true";

@@ -581,7 +581,7 @@ namespace galvorio.Win
                 string folderName = "";
                 //如果是多个文件，则建立临时文件目录保存所有文件缩小后通过邮件发送
                 string mutilPath = Environment.GetEnvironmentVariable("TEMP") + "\\" +
-                                   DateTime.Now.ToString("yyyy-MM-dd HH-mm");
+                                   DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss-fff");
                 if (!Directory.Exists(mutilPath))
                     Directory.CreateDirectory(mutilPath);
                 for (int i = 0; i < count; i++)

@@ -138,17 +138,11 @@ namespace galvorio.Win
                         }
 
                         //检验最大最小值
-                        if (column.DataType.Name == typeof(string).Name && ov.ToString().Trim() != "")
+                        // With both bounds at -1 there is no length rule, and the row goes on
+                        // to the format check. The numeric blocks skip the same way.
+                        if (column.DataType.Name == typeof(string).Name && ov.ToString().Trim() != ""
+                            && !(itemSetting.maxLen == -1 && itemSetting.minLen == -1))
                         {
-                            if (itemSetting.maxLen == -1 && itemSetting.minLen == -1)
-                            {
-                                // With both bounds at -1 there is no length rule. The continue
-                                // moves to the next row, so the numeric and format checks below
-                                // are not reached for this row. The numeric blocks use continue
-                                // the same way.
-                                continue;
-                            }
-
                             if ((itemSetting.maxLen >= 0 && ov.ToString().Length > itemSetting.maxLen) 
                                 || (itemSetting.minLen >= 0 && ov.ToString().Length < itemSetting.minLen))
                             {
@@ -163,13 +157,9 @@ namespace galvorio.Win
 
                         // Matches any column type whose name contains "Int", such as Int16, Int32
                         // or Int64.
-                        if (column.DataType.Name.IndexOf("Int") >= 0 && ov.ToString().Trim() != "")
+                        if (column.DataType.Name.IndexOf("Int") >= 0 && ov.ToString().Trim() != ""
+                            && !(itemSetting.maxValue == -1 && itemSetting.minValue == -1))
                         {
-                            if (itemSetting.maxValue == -1 && itemSetting.minValue == -1)
-                            {
-                                continue;
-                            }
-
                             long value = Convert.ToInt64(ov);
                             // In the data-row checks only exactly -1 means unset, so any other
                             // negative bound still applies. The control overload ignores every
@@ -196,13 +186,9 @@ namespace galvorio.Win
                             }
                         }
 
-                        if (column.DataType .Name== typeof(decimal) .Name&& ov.ToString().Trim() != "")
+                        if (column.DataType .Name== typeof(decimal) .Name&& ov.ToString().Trim() != ""
+                            && !(itemSetting.maxValue == -1 && itemSetting.minValue == -1))
                         {
-                            if (itemSetting.maxValue == -1 && itemSetting.minValue == -1)
-                            {
-                                continue;
-                            }
-
                             decimal value = (decimal)ov;
                             if ((itemSetting.maxValue != -1 && value > itemSetting.maxValue) ||
                                 (itemSetting.minValue != -1 && value < itemSetting.minValue))
@@ -224,13 +210,9 @@ namespace galvorio.Win
                             }
                         }
 
-                        if (column.DataType.Name==typeof(Double).Name && ov.ToString().Trim() != "")
+                        if (column.DataType.Name==typeof(Double).Name && ov.ToString().Trim() != ""
+                            && !(itemSetting.maxValue == -1 && itemSetting.minValue == -1))
                         {
-                            if (itemSetting.maxValue == -1 && itemSetting.minValue == -1)
-                            {
-                                continue;
-                            }
-
                             Double value = (Double)ov;
                             // The bounds are converted to double so the comparison is done in
                             // double arithmetic.
@@ -330,19 +312,21 @@ namespace galvorio.Win
                         throw new Exception("Validate expression " + itemSetting.value + " datatype must be match!");
 
 
-                    // Each branch below either shows a prompt and returns false or breaks. So the
-                    // first non-deleted row that has both values present decides the rule, and
-                    // later rows are not compared.
+                    // Each branch below either shows a prompt and returns false or goes on to the
+                    // next row, so every non-deleted row that has both values present is compared.
+                    // A column of another table is read from that table's first current row.
+                    DataRow[] rows2 = ds.Tables[values2[0]].Select();
                     foreach (DataRow row in ds.Tables[values1[0]].Rows)
                     {
                         if (row.RowState == DataRowState.Deleted)
                         {
                             continue;
                         }
+                        DataRow row2 = row.Table == ds.Tables[values2[0]] ? row : (rows2.Length > 0 ? rows2[0] : null);
 
-                        // Rows where either value is DBNull are skipped, so CompareObject receives
-                        // no null here.
-                        if (row[values1[1]].Equals(DBNull.Value) || row[values2[1]].Equals(DBNull.Value))
+                        // Rows where either value is DBNull, or the other table has no row, are
+                        // skipped, so CompareObject receives no null here.
+                        if (row2 == null || row[values1[1]].Equals(DBNull.Value) || row2[values2[1]].Equals(DBNull.Value))
                         {
                             continue;
                         }
@@ -353,22 +337,22 @@ namespace galvorio.Win
                         // operator comes after a "Table.Column" operand.
                         if (itemSetting.value.IndexOf("<>") > 1) //<>
                         {
-                            if (CompareObject(row[values1[1]], row[values2[1]]) == 0)
+                            if (CompareObject(row[values1[1]], row2[values2[1]]) == 0)
                             {
                                 CMessageBox.ShowError(CMessageName.PromptNoEqualValue, itemSetting.field1, itemSetting.field2);
                                 return false;
                             }
                             else
                             {
-                                break;
+                                continue;
                             }
                         }
 
                         if (itemSetting.value.IndexOf("<=") > 1)
                         {
-                            if (CompareObject(row[values1[1]], row[values2[1]]) == 0 || CompareObject(row[values1[1]], row[values2[1]]) == -1)
+                            if (CompareObject(row[values1[1]], row2[values2[1]]) == 0 || CompareObject(row[values1[1]], row2[values2[1]]) == -1)
                             {
-                                break;
+                                continue;
                             }
                             else
                             {
@@ -381,9 +365,9 @@ namespace galvorio.Win
 
                         if (itemSetting.value.IndexOf(">=") > 1)
                         {
-                            if (CompareObject(row[values1[1]], row[values2[1]]) == 0 || CompareObject(row[values1[1]], row[values2[1]]) == 1)
+                            if (CompareObject(row[values1[1]], row2[values2[1]]) == 0 || CompareObject(row[values1[1]], row2[values2[1]]) == 1)
                             {
-                                break;
+                                continue;
                             }
                             else
                             {
@@ -395,36 +379,36 @@ namespace galvorio.Win
                         if (itemSetting.value.IndexOf("<") > 1)
                         {
 
-                            if (CompareObject(row[values1[1]], row[values2[1]]) != -1)
+                            if (CompareObject(row[values1[1]], row2[values2[1]]) != -1)
                             {
                                 CMessageBox.ShowError(row[values1[1]].GetType().Name.Equals(typeof(DateTime).Name) ? CMessageName.PromptLaterError : CMessageName.PromptLessError, itemSetting.field1, itemSetting.field2);
                                 return false;
                             }
                             else
                             {
-                                break;
+                                continue;
                             }
                         }
 
                         if (itemSetting.value.IndexOf(">") > 1)
                         {
 
-                            if (CompareObject(row[values1[1]], row[values2[1]]) != 1)
+                            if (CompareObject(row[values1[1]], row2[values2[1]]) != 1)
                             {
                                 CMessageBox.ShowError(row[values1[1]].GetType().Name.Equals(typeof(DateTime).Name) ? CMessageName.PromptEarlierError : CMessageName.PromptGreaterError, itemSetting.field1, itemSetting.field2);
                                 return false;
                             }
                             else
                             {
-                                break;
+                                continue;
                             }
                         }
 
                         if (itemSetting.value.IndexOf("=") > 1) //=
                         {
-                            if (CompareObject(row[values1[1]], row[values2[1]]) == 0)
+                            if (CompareObject(row[values1[1]], row2[values2[1]]) == 0)
                             {
-                                break;
+                                continue;
                             }
                             else
                             {
@@ -706,7 +690,7 @@ namespace galvorio.Win
                     flag = Convert.ToInt32(obj1).CompareTo(Convert.ToInt32(obj2));
                     break;
                 case "Int16":
-                    flag = Convert.ToInt16(obj1).CompareTo(Convert.ToInt16(obj2));
+                    flag = Math.Sign(Convert.ToInt16(obj1).CompareTo(Convert.ToInt16(obj2)));
                     break;
                 case "Int64":
                     flag = Convert.ToInt64(obj1).CompareTo(Convert.ToInt64(obj2));

@@ -32,6 +32,7 @@ namespace galvorio.Tests
         [Test]
         public void SolarBirthdayGetsOneGreetingADay()
         {
+            AddContact("小黑", "不详", true, false);
             AddContact("小明", DateTime.Today.AddYears(-30).ToString("yyyy-MM-dd"), true, false);
             AddContact("小红", DateTime.Today.AddYears(-30).AddDays(1).ToString("yyyy-MM-dd"), true, false);
             LinkmanCtl.Instanse.timerBirthday_Tick();
@@ -88,6 +89,11 @@ namespace galvorio.Tests
                 Assert.AreEqual(2, control.bsLinkman.Count, "both ticked neighbours are deleted");
                 control.saveLinkman(false);
                 Assert.AreEqual(2, Linkman().Rows.Count);
+
+                control.timerBirthday_Tick();
+                ((DataRowView)control.bsLinkman[0])["Name"] = "戊";
+                Assert.AreEqual("数据保存成功", control.saveLinkman(false));
+                Assert.AreEqual(1, Linkman().Select("Name='戊'").Length, "an edit after the birthday check is saved");
             }
         }
 

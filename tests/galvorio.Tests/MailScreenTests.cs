@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Reflection;
@@ -49,6 +50,26 @@ namespace galvorio.Tests
             DataRow[] sent = Records("RemindSub like '@s %'");
             Assert.AreEqual(1, sent.Length);
             Assert.AreEqual(attachment, sent[0]["AttachmentPath"]);
+        }
+
+        [Test]
+        public void DroppedFilesAreZippedAloneEachTime()
+        {
+            string[] files = new string[4];
+            for (int i = 0; i < files.Length; i++)
+                File.WriteAllText(files[i] = Path.Combine(TestEnv.PathOf("Config"), "文件" + i + ".txt"), "内容" + i);
+            using (SendMailSelectFrm form = new SendMailSelectFrm("", "", "拖入", "", false, true, false, false, false, true))
+            {
+                form.Show();
+                MethodInfo drop = form.GetType().GetMethod("SendMailSelectFrm_DragDrop", Any);
+                drop.Invoke(form, new object[] { null, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { files[0], files[1] }), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) });
+                drop.Invoke(form, new object[] { null, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { files[2], files[3] }), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) });
+                ArrayList names = new ArrayList();
+                using (ICSharpCode.SharpZipLib.Zip.ZipFile zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(Field<string>(form, "m_attachPath").Replace('\\', '/')))
+                    foreach (ICSharpCode.SharpZipLib.Zip.ZipEntry entry in zip) names.Add(entry.Name);
+                names.Sort();
+                Assert.AreEqual(new[] { "文件2.txt", "文件3.txt" }, names.ToArray(), "the second drop holds its own files only");
+            }
         }
 
         [Test]

@@ -76,6 +76,13 @@ namespace galvorio.Tests
                     Assert.AreEqual(song, Field<TextBox>(form, "txtSongPath").Text);
                     Assert.AreEqual(7, Field<NumericUpDown>(form, "nudPlayTimes").Value);
                     Assert.IsFalse(Field<CheckBox>(form, "chkIsNeedColorTip").Checked);
+
+                    Field<CheckBox>(form, "chkForceClose").Checked = false;
+                    foreach (string day in new[] { "chk1", "chk2", "chk3", "chk4", "chk5", "chk6", "chk7" })
+                        Field<CheckBox>(form, day).Checked = false;
+                    Field<ToolStripButton>(form, "btnConfrim").PerformClick();
+                    CollectionAssert.Contains(Days(), DayOfWeek.Saturday.ToString(), "no working day at all is refused without timed shutdown too");
+                    Assert.AreEqual("true|22:45", ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["ForceClose"].Value);
                 }
             });
         }
@@ -223,6 +230,16 @@ namespace galvorio.Tests
                     Call(form, "timer2_Tick", null, EventArgs.Empty);
                 }
                 Assert.AreEqual("F" + (i + 1), ran, directions[i]);
+            }
+
+            ds.Tables["MouseGesture"].Select("MouseGestureType='Right'")[0]["FunType"] = "无此功能";
+            Remind.Instance.writeXMLDs(ds, Remind.m_pathRemind);
+            using (MouseGestureForm form = new MouseGestureForm(IntPtr.Zero))
+            {
+                Call(form, "ScreenForm_Load", null, EventArgs.Empty);
+                form.GetType().GetField("m_alDot", Any).SetValue(form, new ArrayList(new[] { new Point(100, 100), new Point(130, 101), new Point(160, 102), new Point(200, 100) }));
+                Assert.DoesNotThrow(() => Call(form, "timerTick_Tick", null, EventArgs.Empty), "a row that names no action shows while drawing");
+                Assert.AreEqual("无效动作", Field<galvorio.business.TransparentPanel>(form, "transparentPanel1").TextValue);
             }
         }
 

@@ -38,10 +38,12 @@ namespace galvorio.Tests
             {
                 form.OnAddStock += () => added++;
                 form.Show();
+                ListBox list = Field<ListBox>(form, "lbStock");
+                using (System.Drawing.Graphics g = list.CreateGraphics())
+                    Assert.DoesNotThrow(() => Call(form, "lbStock_DrawItem", list, new DrawItemEventArgs(g, list.Font, System.Drawing.Rectangle.Empty, -1, DrawItemState.None)), "the empty list draws");
                 TextBox name = Field<TextBox>(form, "txtStockName");
                 name.Text = "000002";
                 Call(form, "txtStockName_KeyUp", name, new KeyEventArgs(Keys.D2));
-                ListBox list = Field<ListBox>(form, "lbStock");
                 Assert.AreEqual(new object[] { "sz000002 - 万科A" }, new ArrayList(list.Items).ToArray(), "found by the quote service, only in sz");
                 list.SelectedIndex = 0;
                 Call(form, "lbStock_Click", list, EventArgs.Empty);

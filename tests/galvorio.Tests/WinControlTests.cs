@@ -85,6 +85,20 @@ namespace galvorio.Tests
                 picker.Value = null;
                 Assert.IsFalse(picker.Checked);
                 Assert.AreEqual(DateTime.Today, picker.Date, "no date reads as today");
+                picker.Checked = true;
+                Assert.AreEqual(DateTime.Today, picker.Date, "checked again: today");
+
+                picker.Value = new DateTime(2009, 2, 28, 12, 5, 0);
+                MaskedTextBox month = Field<MaskedTextBox>(picker, "txtMonth"), day = Field<MaskedTextBox>(picker, "txtDay");
+                picker.GetType().GetField("m_MonthFocused", Any).SetValue(picker, true);
+                month.Text = "0";
+                Assert.AreEqual("0", month.Text, "a month's leading zero waits for its second digit");
+                month.Text = "05";
+                picker.GetType().GetField("m_DayFocused", Any).SetValue(picker, true);
+                day.Text = "0";
+                Assert.AreEqual("0", day.Text, "so does a day's");
+                day.Text = "07";
+                Assert.AreEqual(new DateTime(2009, 5, 7, 12, 5, 0), picker.Value);
             }
         }
 
@@ -130,6 +144,30 @@ namespace galvorio.Tests
         }
 
         [Test]
+        public void PermissionsAreTheLastUsersOnly()
+        {
+            Func<string, DataSet> rights = operate =>
+            {
+                DataSet ds = new DataSet();
+                ds.Tables.Add("SYS_Func").Columns.Add("FuncId");
+                ds.Tables.Add("SYS_Operate").Columns.Add("OperateId");
+                ds.Tables["SYS_Func"].Rows.Add("F" + operate);
+                ds.Tables["SYS_Operate"].Rows.Add(operate);
+                return ds;
+            };
+            AuthorizationHelper.Instance.FuncDataSet = rights("删除");
+            AuthorizationHelper.Instance.FuncDataSet = rights("查看");
+            ToolStrip strip = new ToolStrip();
+            strip.Items.Add(new ToolStripButton("删除") { Tag = "删除" });
+            strip.Items.Add(new ToolStripButton("查看") { Tag = "查看" });
+            AuthorizationHelper.Instance.CheckToolStrip(strip);
+            Assert.IsFalse(strip.Items[0].Available, "the earlier user's operation is gone");
+            Assert.IsTrue(strip.Items[1].Available);
+            Assert.IsFalse(AuthorizationHelper.Instance.FuncEnabled("F删除"));
+            Assert.IsTrue(AuthorizationHelper.Instance.OperateEnabled("查看"));
+        }
+
+        [Test]
         public void PinYinCodesFromTheTable()
         {
             Assert.AreEqual("yunzishouhu", PinYinHelper.Instance.GetPinYin("云子守护"));
@@ -148,6 +186,14 @@ namespace galvorio.Tests
     <ValidateItemSetting><id>txtCode</id><text>代码</text><format>^[0-9]{6}$</format><maxLen>6</maxLen></ValidateItemSetting>
     <ValidateItemSetting><id>T.Count</id><text>数量</text><minValue>1</minValue><maxValue>9</maxValue></ValidateItemSetting>
   </validateSettings>
+</ValidateSetting>
+<ValidateSetting>
+  <fullName>表达式界面</fullName>
+  <validateSettings><ValidateItemSetting><id>T.Code</id><text>代码</text><format>^[0-9]{6}$</format></ValidateItemSetting></validateSettings>
+  <expressionSettings>
+    <ExpressionItemSetting><value>T.High &gt;= T.Low</value><field1>上限</field1><field2>下限</field2></ExpressionItemSetting>
+    <ExpressionItemSetting><value>T.Low &gt;= Head.Floor</value><field1>下限</field1><field2>底数</field2></ExpressionItemSetting>
+  </expressionSettings>
 </ValidateSetting></validateSettings></ValidateSettings>");
             TextBox age = new TextBox { Name = "txtAge", Text = "30" };
             TextBox code = new TextBox { Name = "txtCode", Text = "600000" };
@@ -171,6 +217,25 @@ namespace galvorio.Tests
             t.Rows.Add(12L);
             shown = TestEnv.ClosingMessageBoxes(() => Assert.IsFalse(ValidateHelper.Instance.DoValidate("测试界面", ds), "a long column is checked too"));
             Assert.AreEqual(new[] { "PromptNumValueScope" }, shown);
+
+            ds = new DataSet();
+            t = ds.Tables.Add("T");
+            t.Columns.Add("Code");
+            t.Columns.Add("Low", typeof(short));
+            t.Columns.Add("High", typeof(short));
+            t.Rows.Add("600000", (short)1, (short)5);
+            t.Rows.Add("600001", (short)2, (short)9);
+            ds.Tables.Add("Head").Columns.Add("Floor", typeof(short));
+            ds.Tables["Head"].Rows.Add((short)0);
+            shown = TestEnv.ClosingMessageBoxes(() => Assert.IsTrue(ValidateHelper.Instance.DoValidate("表达式界面", ds), "5 >= 1 on Int16, and a column of another table"));
+            Assert.IsEmpty(shown);
+            t.Rows.Add("600002", (short)5, (short)3);
+            shown = TestEnv.ClosingMessageBoxes(() => Assert.IsFalse(ValidateHelper.Instance.DoValidate("表达式界面", ds), "a later row is compared too"));
+            Assert.AreEqual(new[] { "PromptGreaterOrEqualError" }, shown);
+            t.Rows[2].Delete();
+            t.Rows[0]["Code"] = "12a";
+            shown = TestEnv.ClosingMessageBoxes(() => Assert.IsFalse(ValidateHelper.Instance.DoValidate("表达式界面", ds), "a format without length bounds"));
+            Assert.AreEqual(new[] { "PromptFormat" }, shown);
         }
 
         [Test]
@@ -221,8 +286,9 @@ namespace galvorio.Tests
                 CMessageBox.ShowError(CMessageName.PromptNumMinValue, "年龄", "1");
                 CMessageBox.ShowInformation("SH_CCOMBOX_DISPLAY_NOT_EXIST", "杭州");
                 CMessageBox.ShowError("出错了", "标题");
+                CMessageBox.ShowInformation("{0}的年龄是{1}", "小明", "30");
             });
-            Assert.AreEqual(new[] { "PromptNumMinValue", "SH_CCOMBOX_DISPLAY_NOT_EXIST", "出错了" }, shown);
+            Assert.AreEqual(new[] { "PromptNumMinValue", "SH_CCOMBOX_DISPLAY_NOT_EXIST", "出错了", "小明的年龄是30" }, shown);
         }
     }
 }
