@@ -249,13 +249,10 @@ namespace FastMemo
             ds.Merge(xmlHelper.Instance.readXml(xmlHelper.Instance.m_pathMenology));
             DataTable dt = ds.Tables["FastMemo"];
             DataRow[] dr = dt.Select("index='" + m_index + "' or index='" + IndexString + "'");
-            // When no row matches, the file is rewritten unchanged and the editor is still treated
-            // as saved.
-            if (dr.Length > 0)
-            {
-                dr[0]["MemoRtf"] = StyleHelper.Instance.portableRtf(richTextBox1.Rtf);
-                dr[0]["MemoContent"] = richTextBox1.Text;
-            }
+            // When no row matches, as in an empty memo file, the note gets a row of its own.
+            DataRow row = dr.Length > 0 ? dr[0] : dt.Rows.Add(m_index.ToString());
+            row["MemoRtf"] = StyleHelper.Instance.portableRtf(richTextBox1.Rtf);
+            row["MemoContent"] = richTextBox1.Text;
             xmlHelper.Instance.writeXMLDs(ds, xmlHelper.Instance.m_pathMenology);
             m_memoRtf = richTextBox1.Rtf;
             this.Text = "速记本 保存成功！";
@@ -318,7 +315,15 @@ namespace FastMemo
 
         private void 字体与颜色ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            StyleHelper.Instance.fontDialog(this.richTextBox1);
+            StyleHelper.Instance.fontDialog(menuBox);
+        }
+
+        /// <summary>
+        /// The box the context menu acts on: the full-screen copy while it is open, else the memo.
+        /// </summary>
+        private RichTextBox menuBox
+        {
+            get { return m_frmMaxFastMemo != null && m_frmMaxFastMemo.Visible ? m_rtbMaxFastMemo : richTextBox1; }
         }
 
         //获取所有段落
@@ -442,14 +447,15 @@ namespace FastMemo
 
         /// <summary>
         /// Returns how many digit characters precede the marker: 1 for values 0–9, 2 for 10–99, 3
-        /// for 100–999. It returns 0 for 1000 and above or for a marker in the first five
-        /// characters. When the preceding text is not a number a message is shown and it returns -1.
+        /// for 100–999. It returns 0 for 1000 and above; in the first five characters it counts the
+        /// digits there. When the preceding text is not a number a message is shown and it returns -1.
         /// For "\n12^段落^", "\n12" parses to 12, so the result is 2.
         /// </summary>
         private int getParagraphNumber(string rtbText, int pos)
         {
+            // Near the start only the digits that are there are counted: "\n1^段落^" gives 1.
             if (pos <= 4)
-                return 0;
+                return pos - rtbText.Substring(0, pos).TrimEnd("0123456789".ToCharArray()).Length;
             try
             {
                 if (Convert.ToInt32(rtbText.Substring(pos - 2, 2).Trim()) >= 10)
@@ -501,14 +507,15 @@ namespace FastMemo
                     发送选中文本ToolStripMenuItem.Visible = false;
                 }
 
-                // This overrides the 插入段落 setting from the selection branch above.
+                // In full screen 插入段落 is hidden; otherwise it shows only without a selection,
+                // which the paragraph line would replace.
                 if (m_frmMaxFastMemo != null && m_frmMaxFastMemo.WindowState == FormWindowState.Maximized)
                 {
                     插入段落ToolStripMenuItem.Visible = false;
                 }
                 else
                 {
-                    插入段落ToolStripMenuItem.Visible = true;
+                    插入段落ToolStripMenuItem.Visible = rtbDemo.SelectedText == "";
                 }
 
                 cmsFastMemo.Show(rtbDemo, e.X, e.Y);
@@ -638,11 +645,10 @@ namespace FastMemo
             // The length includes both markers. For "ab<*x*>", LIndex 2 and RIndex 5 give "<*x*>".
             // Subjects longer than 32 characters are not listed.
             string RtfText = rtbText.Substring(LIndex, (RIndex - LIndex) + 2);
-            if (RtfText.Length > 32)
-                return "";
             // The key is the start offset in the text. Because SortedList orders by key,
-            // the combo lists subjects in text order.
-            m_htFastMemo.Add(LIndex, RtfText);
+            // the combo lists subjects in text order. A longer one is passed over.
+            if (RtfText.Length <= 32)
+                m_htFastMemo.Add(LIndex, RtfText);
 
             return LIndex.ToString() + "," + RIndex;
         }
@@ -686,7 +692,7 @@ namespace FastMemo
 
         private void 发送选中文本ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            RichTextBox richTextBox1 = this.richTextBox1;
+            RichTextBox richTextBox1 = menuBox;
             string subject = "发送选中文本 " + System.DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString();
 
             galvorio.Win.SendMailSelectFrm frm = new galvorio.Win.SendMailSelectFrm("", "", subject, StyleHelper.Instance.portableRtf(richTextBox1.SelectedRtf), true, false, false, false, false, true);
@@ -696,7 +702,7 @@ namespace FastMemo
 
         private void 添加主题ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            RichTextBox richTextBox1 = this.richTextBox1;
+            RichTextBox richTextBox1 = menuBox;
             int index = richTextBox1.SelectionStart;
             int length = richTextBox1.SelectionLength;
             string Content = richTextBox1.SelectedText;
@@ -731,16 +737,15 @@ namespace FastMemo
                 {
                     this.Text = "速记本 已经到达文本尾部!";
                     timer1.Enabled = true;
-                    this.richTextBox1.SelectionStart = 0;
+                    this.richTextBox1.Select(0, 0);
                 }
 
-                // The search text is used as a case-insensitive regular expression. Pattern
-                // characters keep their regex meaning, and an invalid pattern throws into the
-                // catch below.
-                Regex rx = new Regex(txtSearch.Text, RegexOptions.IgnoreCase);
-                // Starting one search-text length past the caret skips the match that is currently
-                // selected. For example, a caret at 10 with "abc" searches from 13.
-                Match match = rx.Match(contentText, richTextBox1.SelectionStart + txtSearch.Text.Length);
+                // The search text is matched as plain text, as the backward search takes it, and
+                // regardless of case.
+                Regex rx = new Regex(Regex.Escape(txtSearch.Text), RegexOptions.IgnoreCase);
+                // The search starts after the selection, so a match found last time is skipped and
+                // one right at the caret is found. For example, "abc" selected at 10 searches from 13.
+                Match match = rx.Match(contentText, richTextBox1.SelectionStart + richTextBox1.SelectionLength);
                 if (match.Success)
                 {
                     richTextBox1.SelectionStart = match.Index;
@@ -751,7 +756,7 @@ namespace FastMemo
                 {
                     this.Text = "速记本 已经到达文本尾部!";
                     timer1.Enabled = true;
-                    this.richTextBox1.SelectionStart = 0;
+                    this.richTextBox1.Select(0, 0);
                 }
             }
             catch (Exception exp)

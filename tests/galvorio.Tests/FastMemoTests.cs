@@ -56,6 +56,17 @@ namespace galvorio.Tests
                 form.Show();
                 StringAssert.Contains("明天带伞", Editor(form).Text);
             }
+
+            Notes();
+            using (cForm1 form = new cForm1())
+            {
+                form.Show();
+                Editor(form).AppendText("空文件里的第一篇");
+                Click(form, "btnSave");
+            }
+            DataTable memo = Remind.Instance.readXml(Remind.m_pathMenology).Tables["FastMemo"];
+            Assert.AreEqual(1, memo.Rows.Count, "an empty memo file gets the note");
+            StringAssert.Contains("空文件里的第一篇", memo.Rows[0]["MemoContent"].ToString());
         }
 
         [Test]
@@ -88,7 +99,9 @@ namespace galvorio.Tests
                 form.Show();
                 RichTextBox editor = Editor(form);
                 Field<ToolStripTextBox>(form, "txtSearch").Text = "abc";
-                editor.SelectionStart = 0;
+                editor.Select(0, 0);
+                Click(form, "btnSearch");
+                Assert.AreEqual(0, editor.SelectionStart, "one right at the caret is found");
                 Click(form, "btnSearch");
                 Assert.AreEqual(6, editor.SelectionStart);
                 Click(form, "btnSearch");
@@ -96,6 +109,9 @@ namespace galvorio.Tests
                 Click(form, "btnSearch");
                 Assert.AreEqual(0, editor.SelectionStart, "past the last one: back to the start");
                 StringAssert.Contains("已经到达文本尾部", form.Text);
+                Click(form, "btnSearch");
+                Assert.AreEqual(0, editor.SelectionStart, "and the one at the start is found again");
+                Assert.AreEqual(3, editor.SelectionLength);
 
                 editor.SelectionStart = 12;
                 Message message = new Message();
@@ -120,6 +136,11 @@ namespace galvorio.Tests
                 Assert.Less(text.IndexOf("1^段落^"), text.IndexOf("2^段落^"));
                 Assert.Less(text.IndexOf("中间"), text.IndexOf("2^段落^"));
                 StringAssert.Contains("2^段落^", Remind.Instance.readXml(Remind.m_pathMenology).Tables["FastMemo"].Rows[0]["MemoContent"].ToString(), "saved");
+
+                editor.Select(editor.Text.IndexOf("开头"), 2);
+                Call(form, "richTextBox1_MouseUp", editor, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Assert.IsFalse(Field<ToolStripMenuItem>(form, "插入段落ToolStripMenuItem").Available, "no paragraph over selected text");
+                Field<ContextMenuStrip>(form, "cmsFastMemo").Close();
             }
         }
 
@@ -140,6 +161,13 @@ namespace galvorio.Tests
                 editor.SelectionStart = 0;
                 subjects.SelectedIndex = 0;
                 Assert.AreEqual(at, editor.SelectionStart, "the caret jumps to the subject");
+            }
+
+            Notes("<*开头*>正文");
+            using (cForm1 form = new cForm1())
+            {
+                form.Show();
+                Assert.AreEqual(1, Field<CComboBox>(form, "cbxFastMemoSubject").Items.Count, "a subject at the very start");
             }
         }
 
@@ -183,11 +211,17 @@ namespace galvorio.Tests
                 form.Show();
                 string text = Editor(form).Text;
                 Timer timer = new Timer { Interval = 200 };
-                timer.Tick += delegate { timer.Stop(); Call(form, "全屏ToolStripMenuItem_Click", null, EventArgs.Empty); };
+                timer.Tick += delegate
+                {
+                    timer.Stop();
+                    Field<RichTextBox>(form, "m_rtbMaxFastMemo").Select(0, 2);
+                    Call(form, "添加主题ToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Call(form, "全屏ToolStripMenuItem_Click", null, EventArgs.Empty);
+                };
                 timer.Start();
                 Call(form, "全屏ToolStripMenuItem_Click", null, EventArgs.Empty);
                 timer.Dispose();
-                Assert.AreEqual(text, Editor(form).Text);
+                Assert.AreEqual("<*全屏*>" + text.Substring(2), Editor(form).Text, "a subject added in full screen comes back with the note");
                 Assert.IsTrue(form.Enabled, "the memo is usable again");
             }
         }
