@@ -203,7 +203,7 @@ namespace galvorio.Syn
         {
             m_FrontFlag = FrontFlag.SynScan.ToString();
             BackgroundWorker backgroundWorker1 = createBackgroundWorker();
-            backgroundWorker1.RunWorkerAsync();
+            backgroundWorker1.RunWorkerAsync(m_FrontFlag);
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace galvorio.Syn
         {
             m_FrontFlag = FrontFlag.SynExport.ToString();
             BackgroundWorker backgroundWorker1 = createBackgroundWorker();
-            backgroundWorker1.RunWorkerAsync();
+            backgroundWorker1.RunWorkerAsync(m_FrontFlag);
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace galvorio.Syn
             m_al = al;
             m_FrontFlag = FrontFlag.SynSend.ToString();
             BackgroundWorker backgroundWorker1 = createBackgroundWorker();
-            backgroundWorker1.RunWorkerAsync();
+            backgroundWorker1.RunWorkerAsync(m_FrontFlag);
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace galvorio.Syn
         {
             m_FrontFlag = FrontFlag.SynRecMail.ToString();
             BackgroundWorker backgroundWorker1 = createBackgroundWorker();
-            backgroundWorker1.RunWorkerAsync();
+            backgroundWorker1.RunWorkerAsync(m_FrontFlag);
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace galvorio.Syn
             m_fullName = fullName;
             m_FrontFlag = FrontFlag.SynImportAAttach.ToString();
             BackgroundWorker backgroundWorker1 = createBackgroundWorker();
-            backgroundWorker1.RunWorkerAsync();
+            backgroundWorker1.RunWorkerAsync(m_FrontFlag);
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace galvorio.Syn
         {
             m_FrontFlag = FrontFlag.SynImportAttach.ToString();
             BackgroundWorker backgroundWorker1 = createBackgroundWorker();
-            backgroundWorker1.RunWorkerAsync();
+            backgroundWorker1.RunWorkerAsync(m_FrontFlag);
         }
 
         /// <summary>
@@ -269,14 +269,16 @@ namespace galvorio.Syn
             BackgroundWorker worker = sender as BackgroundWorker;
             bool bl = false;
             ArrayList al;
-            switch (m_FrontFlag)
+            // The task is the one named when this worker started, whatever was started since. An
+            // error still runs the callback, then reaches backgroundWorker1_RunWorkerCompleted,
+            // which shows it.
+            switch ((string)e.Argument)
             {
                 case "SynScan":
                     try
                     {
                         doSynScan();
                     }
-                    catch { }
                     finally
                     {
                         if (onDelgSynScan != null)
@@ -292,7 +294,6 @@ namespace galvorio.Syn
                     {
                         al = ReadyCopy();
                     }
-                    catch { }
                     finally
                     {
                         if (onDelgSynExport != null)
@@ -307,7 +308,6 @@ namespace galvorio.Syn
                     {
                        bl= SendAMail(m_al);
                     }
-                    catch { }
                     finally
                     {
                         if (onDelgSynSend != null)
@@ -322,7 +322,6 @@ namespace galvorio.Syn
                     {
                         bl= RecEmail();
                     }
-                    catch { }
                     finally
                     {
                         if (onDelgSynRecMail != null)
@@ -338,7 +337,6 @@ namespace galvorio.Syn
                     {
                         bl= ImportAAttach(m_fullName);
                     }
-                    catch { }
                     finally
                     {
                         if (onDelgSynImportAAttach != null)
@@ -352,7 +350,6 @@ namespace galvorio.Syn
                     {
                         ImportAttach();
                     }
-                    catch { }
                     finally
                     {
                         if (onDelgSynImportAAttach != null)
@@ -719,9 +716,11 @@ namespace galvorio.Syn
             if (!dif1.Exists) return;
             if (dif1.GetDirectories().Length > 0)
             {
-                for (int j = 0; j < dif1.GetDirectories().Length; j++)
+                // The list is taken once: a folder deleted on the way would shift a fresh one.
+                DirectoryInfo[] subDirs = dif1.GetDirectories();
+                for (int j = 0; j < subDirs.Length; j++)
                 {
-                    DeleteEmptyDir(dif1.GetDirectories()[j].FullName, firstPath, isForPeriod);
+                    DeleteEmptyDir(subDirs[j].FullName, firstPath, isForPeriod);
                 }
             }
             FileInfo[] fis = dif1.GetFiles();
@@ -1014,6 +1013,9 @@ namespace galvorio.Syn
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                // A connection the error left open is closed as well.
+                if (m_myPop3 != null)
+                    try { m_myPop3.Disconnect(); } catch { }
                 return false;
             }
             finally //不管是否能够收到附件都扫描一遍接收文件夹
@@ -1168,13 +1170,13 @@ namespace galvorio.Syn
         /// <param name="attach">附件</param>
         private bool ImportAAttach(string attach)
         {
+            StreamWriter swLog = null;
             try
             {
                 #region 初始化
                 UnZipClass.UnZip(attach, Remind.Instance.m_pathSynTempAttach, "");
 
                 string file = Remind.Instance.m_pathSynLog + DateTime.Now.ToString("yyyy-MM-dd") + " Rec.txt";
-                StreamWriter swLog;
                 if (File.Exists(file))
                 {
                     swLog = File.AppendText(file);
@@ -1236,6 +1238,8 @@ namespace galvorio.Syn
             }
             catch (Exception ex)
             {
+                // The day's log is closed on an error too, so later imports can write to it.
+                if (swLog != null) swLog.Close();
                 Remind.Instance.showMessage(ex.Message, 3);
                 return false;
             }
@@ -1272,7 +1276,7 @@ namespace galvorio.Syn
                                 }
                                 else
                                 {
-                                    if (ts.Seconds < 0)  //说明目标更早,不允许覆盖
+                                    if (ts.TotalSeconds <= -1)  //说明目标更早,不允许覆盖
                                     {
                                         m_Count = SynchronizationCommon.Instance.doNotModifyFile(fi, aimTime, Aim, sw, m_Count, m_difAimName);
                                         sw.WriteLine("err:" + m_difAimName + " 该文件比较新!");
@@ -1325,8 +1329,11 @@ namespace galvorio.Syn
                             }
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        // Logged and handed on, so the attachment is not marked imported.
+                        sw.WriteLine("err:" + difSource.FullName + " " + ex.Message);
+                        throw;
                     } 
                     #endregion
 

@@ -74,7 +74,7 @@ namespace galvorio.Tests
         }
 
         /// <summary>A's export and send, then B's receive and import; what A sent.</summary>
-        ArrayList Round(int mails)
+        ArrayList Round(int mails, int unimported = 0)
         {
             ArrayList exported = null;
             bool sent = false;
@@ -96,15 +96,11 @@ namespace galvorio.Tests
             b.SynRecMail();
             Assert.IsTrue(done.WaitOne(60000), "receive");
             Assert.IsTrue(received);
+            b.onDelgSynImportAAttach += ok => done.Set();
             b.SynImportAttach();
-            string syn = Remind.Instance.m_pathSyn;
-            for (int waited = 0; waited < 30000; waited += 200)
-            {
-                Thread.Sleep(200);
-                if (Remind.Instance.readXml(syn).Tables["SynImport"].Select("IsIn='0'").Length == 0) break;
-            }
-            DataTable imported = Remind.Instance.readXml(syn).Tables["SynImport"];
-            Assert.AreEqual(0, imported.Select("IsIn='0'").Length, "every archive imported");
+            Assert.IsTrue(done.WaitOne(30000), "import");
+            DataTable imported = Remind.Instance.readXml(Remind.Instance.m_pathSyn).Tables["SynImport"];
+            Assert.AreEqual(unimported, imported.Select("IsIn='0'").Length, "every archive imported but those that failed");
             return exported;
         }
 
@@ -150,6 +146,15 @@ namespace galvorio.Tests
             Assert.AreEqual(1, keptAside.Length);
             Assert.AreEqual("A2 keep.txt", File.ReadAllText(keptAside[0]));
             Assert.AreEqual(0, Directory.GetFileSystemEntries(Dir("B", "Temp")).Length, "the staging folder is emptied");
+
+            // B has a file where A has a new folder: that archive is not marked imported, and the log says why.
+            Directory.CreateDirectory(a + "new");
+            File.WriteAllText(a + "new/x.txt", "A3");
+            File.SetLastWriteTime(a + "new/x.txt", DateTime.Now.AddMinutes(-30));
+            File.WriteAllText(b + "new", "B file");
+            Round(1, 1);
+            StringAssert.Contains("err:", File.ReadAllText(Directory.GetFiles(Dir("B", "Log"), "* Rec.txt")[0]));
+            TestEnv.Kill("dialogFrm.exe");
         }
     }
 }
