@@ -24,7 +24,14 @@ namespace galvorio.Win
 				{
 					m_Provider.Dispose();
 					m_Provider = null;
-				}				
+				}
+
+				// The popup made in the constructor goes with the control.
+				if (popup != null)
+				{
+					popup.Dispose();
+					popup = null;
+				}
 			}
 
 			base.Dispose(disposing);

@@ -237,12 +237,19 @@ namespace galvorio.Win
 
 
         /// <summary>
+        /// 按键前的光标位置
+        /// </summary>
+        private int m_inputPos = 0;
+
+        /// <summary>
         /// 键盘按下事件
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void UcKeyDown(object sender, KeyEventArgs e)
         {
+            // The caret before the key moves it, for KeyUp.
+            m_inputPos = this.SelectionStart;
             // Ctrl+Shift+R reloads this box's table from CComboBoxDataSet.
             if (e.Control && e.Shift && e.KeyCode.ToString().Equals("R"))
             {
@@ -267,13 +274,13 @@ namespace galvorio.Win
         {
             if (e.KeyData == Keys.Return)
             {
-                // Enter moves focus forward like Tab. Left with the caret at position 0 moves
-                // focus backward with Shift+Tab.
+                // Enter moves focus forward like Tab. Left pressed with the caret already at
+                // position 0 moves focus backward with Shift+Tab.
                 SendKeys.Send("{Tab}");
             }
             else if (e.KeyData == Keys.Left)
             {
-                if (this.SelectionStart == 0) SendKeys.Send("+{TAB}");
+                if (m_inputPos == 0) SendKeys.Send("+{TAB}");
             }
         }
         /// <summary>

@@ -591,7 +591,7 @@ namespace galvorio.Win
         private void txtMonth_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyData == Keys.Return
-                || (e.KeyCode == Keys.Right && (txtMonth.SelectionLength == txtMonth.MaxLength || (txtMonth.SelectionLength == 0 && m_monthInputPos == 2))))
+                || (e.KeyCode == Keys.Right && (txtMonth.SelectionLength == 2 || (txtMonth.SelectionLength == 0 && m_monthInputPos == 2))))
             {
                 txtDay.Focus();
             }
@@ -866,6 +866,9 @@ namespace galvorio.Win
             {
                 components.Dispose();
             }
+            // The hover timer is not in components, so it is stopped and released here.
+            if (disposing)
+                m_Timer.Dispose();
             base.Dispose(disposing);
         }
 

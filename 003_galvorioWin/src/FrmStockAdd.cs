@@ -243,7 +243,8 @@ namespace galvorio.Win
             if (string.IsNullOrEmpty(strSelect)) return;
             string[] item = strSelect.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
             if (item.Length != 2) return;
-            e.Graphics.DrawString(item[0].ToString() + " - " + item[1].ToString().Trim(), e.Font, new SolidBrush(e.ForeColor), e.Bounds);
+            using (SolidBrush brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(item[0].ToString() + " - " + item[1].ToString().Trim(), e.Font, brush, e.Bounds);
         }
 
         /// <summary>

@@ -94,6 +94,7 @@ namespace galvorio.Win
             Graphics g = Graphics.FromImage(img); //创建绘图的Graphics类的一个实例
             //从屏幕（0，0）处拷贝屏幕的图案，并相应地绘画到图像区域的（0，0）处。
             g.CopyFromScreen(new Point(0, 0), new Point(0, 0), rect.Size); //得到屏幕图像
+            g.Dispose();
 
             this.Width = rect.Width;
             this.Height = rect.Height;
@@ -534,6 +535,13 @@ namespace galvorio.Win
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            // The drawing surface, the pen and the screen copy go with the form.
+            if (disposing)
+            {
+                m_graphic.Dispose();
+                m_pen.Dispose();
+                if (pictureBox1.BackgroundImage != null) pictureBox1.BackgroundImage.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -43,7 +43,8 @@ namespace galvorio.Win
 			{
 				if (m_pinYinTable == null)
 				{
-					m_pinYinTable = new Hashtable();
+					// Filled apart and published whole, so another thread never reads a part.
+					Hashtable table = new Hashtable();
 
 					string fileName = "Config/PinYinTable.txt";
 
@@ -65,13 +66,14 @@ namespace galvorio.Win
 
 								if (key != "")
 								{
-									m_pinYinTable[key] = value.Replace(' ', ',').Replace(" ", "");
+									table[key] = value.Replace(' ', ',').Replace(" ", "");
 								}
 							}
 						}
 
 						sr.Close();
 					}
+					m_pinYinTable = table;
 				}
 
 				return m_pinYinTable;

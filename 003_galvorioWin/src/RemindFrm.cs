@@ -426,6 +426,7 @@ namespace galvorio.Win
                             {
                                 Bitmap desk = galvorio.Common.Win32APICall.GetDesktop();
                                 Color desktopColor = desk.GetPixel(Control.MousePosition.X, Control.MousePosition.Y);
+                                desk.Dispose();
                                 string strColor = galvorio.Common.Win32APICall.RGB(galvorio.Common.Win32APICall.ParseRGB(desktopColor)).Name.Substring(2, 6);
                                 Clipboard.SetText(strColor);
                                 DataSet dsTemp2 = Remind.Instance.readXml(Remind.m_pathRemind);
@@ -1398,6 +1399,7 @@ namespace galvorio.Win
             }
             catch
             {
+                m_isWeaherOpen = false;
                 Common.Remind.Instance.showMessage("网络无法访问或者天气服务出现问题", 3);
                 frm.Close();
                 frm.Dispose();
@@ -3450,11 +3452,12 @@ namespace galvorio.Win
             Byte[] resultByte = new byte[1024];
             int recv = 0;
 
-            System.Net.Sockets.TcpClient myTcpClient = new System.Net.Sockets.TcpClient();
             for (int i = 0; i < array.Length; i++)
             {
                 server = serverarray[array[i], 1];
                 iserver = i;
+                // A client for each server, closed whether it answers or not.
+                System.Net.Sockets.TcpClient myTcpClient = new System.Net.Sockets.TcpClient();
                 try
                 {
                     myTcpClient.Connect(server, port);//连接授时服务器
@@ -3467,6 +3470,7 @@ namespace galvorio.Win
                 catch (Exception)
                 {
                     //连接服务器异常
+                    myTcpClient.Close();
                     continue;
                 }
             }

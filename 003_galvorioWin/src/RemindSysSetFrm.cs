@@ -1178,7 +1178,9 @@ namespace galvorio.Win
 
             OpenFileDialog ofd = new  OpenFileDialog();
             ofd.Filter = "RD提醒数据(*.RD)|*.RD";
-            ofd.ShowDialog();
+            // A cancelled dialog imports nothing.
+            if (ofd.ShowDialog() != DialogResult.OK)
+                return;
             string path = ofd.FileName;
 
             string value=Remind.Instance.importDB(path);

@@ -355,6 +355,7 @@ namespace galvorio.Win
             }
             catch (Exception ex)
             {
+                Cursor = Cursors.Arrow;
                 Remind.Instance.showMessageLocalAutoClose(ex.Message, Remind.m_name, 3);
             }
         }

@@ -19,15 +19,11 @@ namespace AutoUpdate {
         }
 
         public XmlFiles(string xmlFile) {
-            try {
-                XmlFileName = xmlFile;
-                // Set before Load, so external resources the file refers to are not fetched.
-                this.XmlResolver = null;
-                // If loading fails, the error is swallowed and the document stays empty.
-                this.Load(xmlFile);
-            } catch {
-                
-            }
+            XmlFileName = xmlFile;
+            // Set before Load, so external resources the file refers to are not fetched.
+            this.XmlResolver = null;
+            // A missing or malformed file throws to the caller, which reports it.
+            this.Load(xmlFile);
         }
         /// <summary>
         /// 寻找节点
