@@ -66,7 +66,10 @@ namespace rescue
                         if (currentProc.Threads[intIdx] != null)
                             currentProc.Threads[intIdx].Dispose();
                     currentProc.Kill();
+                    // The restore copies over files the process held, so it waits for the exit.
+                    currentProc.WaitForExit();
                 }
+                currentProc.Dispose();
             }
         }
 
