@@ -147,14 +147,14 @@ namespace galvorio.Common
             for (int i = 0; i < lg; i++)
             {
                 // Matching is a case-insensitive substring test, so "sql" also matches a longer
-                // service name; only the first match in enumeration order decides the result.
+                // service name; any running match decides the result.
                 if (controlers[i].ServiceName.ToLower().Contains(ServiceName.ToLower()))
                 {
                     if (controlers[i].Status == ServiceControllerStatus.Running)
+                    {
                         Running = true;
-                    // Stops at the first match even when it is not running, so a later running
-                    // service that also matches is never checked.
-                    break;
+                        break;
+                    }
                 }
             }
             return Running;
