@@ -35,10 +35,10 @@ namespace galvorio.Win
             if (ds.Tables.Count > 0)
                 BindingSource.DataMember = ds.Tables[0].TableName;
             // BeginUpdate and EndUpdate hold off redrawing while the source and members change.
-            // With fewer than two columns the earlier members are kept.
+            // With no table or fewer than two columns the earlier members are kept.
             BeginUpdate();
             DataSource = BindingSource;
-            if (ds.Tables[0].Columns.Count >= 2)
+            if (ds.Tables.Count > 0 && ds.Tables[0].Columns.Count >= 2)
             {
                 ValueMember = ds.Tables[0].Columns[0].ColumnName;
                 DisplayMember = ds.Tables[0].Columns[1].ColumnName;
