@@ -658,12 +658,13 @@ namespace galvorio.Win
                 foreach (DataRow drLinkman in m_dsLinkman.Tables["Linkman"].Rows)
                 {
                     if (drLinkman["Birthday"] == null || drLinkman["Birthday"].ToString() == "") continue;
-                    // A birthday that is no date is skipped like an empty one.
+                    // A birthday that is no date is skipped like an empty one; the checks below use
+                    // the parsed date.
                     DateTime birthday;
                     if (!DateTime.TryParse(drLinkman["Birthday"].ToString(), out birthday)) continue;
                     // Birthdays more than 36500 days (about 100 years) from today, in either
                     // direction, are treated as unset and skipped.
-                    TimeSpan ts = Convert.ToDateTime(drLinkman["Birthday"]).Subtract(DateTime.Now);
+                    TimeSpan ts = birthday.Subtract(DateTime.Now);
                     if (ts.TotalDays > 36500 || ts.TotalDays < -36500)
                         continue;
 
@@ -682,7 +683,7 @@ namespace galvorio.Win
                         // Substring(5) of "yyyy-MM-dd" keeps "MM-dd", so "1980-03-15" matches
                         // every 15 March whatever the year. A 02-29 birthday matches only in leap
                         // years.
-                        strBirthday = Convert.ToDateTime(drLinkman["Birthday"]).ToString("yyyy-MM-dd").Substring(5);
+                        strBirthday = birthday.ToString("yyyy-MM-dd").Substring(5);
                         if (DateTime.Now.ToString("yyyy-MM-dd").Substring(5) == strBirthday)
                         {
                             DataRow dr = dtRemind.NewRow();
@@ -695,7 +696,7 @@ namespace galvorio.Win
                     {
                         // Only the helper's text from index 6 onward is compared, so the first six
                         // characters play no part in the match.
-                        if (ChineseCalendarHelper.GetChineseDateTime(Convert.ToDateTime(drLinkman["Birthday"])).Substring(6) == ChineseCalendarHelper.GetChineseDateTime(DateTime.Now).Substring(6))
+                        if (ChineseCalendarHelper.GetChineseDateTime(birthday).Substring(6) == ChineseCalendarHelper.GetChineseDateTime(DateTime.Now).Substring(6))
                         {
                             DataRow dr = dtRemind.NewRow();
                             dr["EntryId"] = drLinkman["EntryId"];
@@ -704,7 +705,7 @@ namespace galvorio.Win
                     }
                     if (drLinkman["BirthdaySMS"].ToString() == "1")
                     {
-                        strBirthday = Convert.ToDateTime(drLinkman["Birthday"]).ToString("yyyy-MM-dd").Substring(5);
+                        strBirthday = birthday.ToString("yyyy-MM-dd").Substring(5);
                         if (DateTime.Now.ToString("yyyy-MM-dd").Substring(5) == strBirthday)
                         {
                             DataRow dr = dtSMS.NewRow();
@@ -714,7 +715,7 @@ namespace galvorio.Win
                     }
                     if (drLinkman["BirthdayChineseSMS"].ToString() == "1" && dtSMS.Select("EntryId='" + drLinkman["EntryId"] + "'").Length == 0)
                     {
-                        if (ChineseCalendarHelper.GetChineseDateTime(Convert.ToDateTime(drLinkman["Birthday"])).Substring(6) == ChineseCalendarHelper.GetChineseDateTime(DateTime.Now).Substring(6))
+                        if (ChineseCalendarHelper.GetChineseDateTime(birthday).Substring(6) == ChineseCalendarHelper.GetChineseDateTime(DateTime.Now).Substring(6))
                         {
                             DataRow dr = dtSMS.NewRow();
                             dr["EntryId"] = drLinkman["EntryId"];
