@@ -19,7 +19,7 @@ namespace galvorio.Win
     public class MouseGestureForm : System.Windows.Forms.Form
     {
         /// <summary>
-        /// Raised only for ShortKeyCenter gestures. Handlers get the ShortcutKey table and the
+        /// Raised only for 组合快捷键 gestures. Handlers get the ShortcutKey table and the
         /// row's two key names, and must do the lookup themselves.
         /// </summary>
         public delegate void shortKeyHandle(DataTable dt, string KeyName1, string KeyName2);
@@ -65,7 +65,7 @@ namespace galvorio.Win
 
         /// <summary>
         /// The screen is captured before the form is shown, so the overlay looks like the desktop.
-        /// intPtr is the window handed to closeWin for the CloseForm action.
+        /// intPtr is the window handed to closeWin for the 关闭窗口 action.
         /// </summary>
         public MouseGestureForm(IntPtr intPtr)
         {
@@ -184,7 +184,7 @@ namespace galvorio.Win
                 transparentPanel1.Refresh();
                 // The flag is never set back to true. If the switch-windows text appears at any
                 // tick, the release ends with DialogResult.No.
-                if (ticketLine == FrameEnumHelper.GetEnumDescription(TriggerCornerFunType.ApplySwitchWindows))
+                if (ticketLine == FrameEnumHelper.GetEnumDescription(TriggerCornerFunType.切换窗口))
                     m_isNeedMouseClick = false;
             }
 
@@ -264,7 +264,7 @@ namespace galvorio.Win
             // FunType must parse as a TriggerCornerFunType member, otherwise Enum.Parse throws.
             TriggerCornerFunType triggerCornerFunType = (TriggerCornerFunType)(Enum.Parse(typeof(TriggerCornerFunType), row["FunType"].ToString()));
 
-            if (triggerCornerFunType == TriggerCornerFunType.ShortKeyCenter)
+            if (triggerCornerFunType == TriggerCornerFunType.组合快捷键)
             {
                 return getShortcutKey(m_dsMouseGesture.Tables["ShortcutKey"], row["KeyName1"].ToString(), row["KeyName2"].ToString());
             }
@@ -442,25 +442,25 @@ namespace galvorio.Win
             // FunType values not handled below do nothing.
             TriggerCornerFunType triggerCornerFunType = (TriggerCornerFunType)(Enum.Parse(typeof(TriggerCornerFunType), row["FunType"].ToString()));
 
-            if (triggerCornerFunType == TriggerCornerFunType.DisplayDesk)
+            if (triggerCornerFunType == TriggerCornerFunType.显示桌面)
             {
                 Remind.Instance.displayDesk();
             }
-            else if (triggerCornerFunType == TriggerCornerFunType.ApplySwitchWindows)
+            else if (triggerCornerFunType == TriggerCornerFunType.切换窗口)
             {
                 Remind.Instance.switchWindows();
             }
-            else if (triggerCornerFunType == TriggerCornerFunType.ShortKeyCenter)
+            else if (triggerCornerFunType == TriggerCornerFunType.组合快捷键)
             {
                 if (OnShortKeyHandle != null)
                     OnShortKeyHandle(m_dsMouseGesture.Tables["ShortcutKey"], row["KeyName1"].ToString(), row["KeyName2"].ToString());
 
             }
-            else if (triggerCornerFunType == TriggerCornerFunType.TaskMgr)
+            else if (triggerCornerFunType == TriggerCornerFunType.任务管理器)
             {
                 Remind.Instance.taskMgr();
             }
-            else if (triggerCornerFunType == TriggerCornerFunType.CloseForm)
+            else if (triggerCornerFunType == TriggerCornerFunType.关闭窗口)
             {
                 // closeWin runs on its own thread, so this handler returns without waiting for it.
                 ThreadStart thread = new ThreadStart(delegate()

@@ -64,7 +64,7 @@ namespace galvorio.Win
                 // During binding, SelectedValue can be null or not parseable as a member, and then
                 // the empty catch leaves both boxes as they are. Enum.Parse accepts either a
                 // member name or a numeric string.
-                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.快捷键操作)
+                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.组合快捷键)
                 {
                     // Modifier and key boxes are usable only for the shortcut action. The designer
                     // creates them disabled, and this handler also runs when Load sets
@@ -85,7 +85,7 @@ namespace galvorio.Win
         {
             try
             {
-                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.快捷键操作)
+                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxDownRight1.Enabled = this.cbxDownRight2.Enabled = true;
                 }
@@ -103,7 +103,7 @@ namespace galvorio.Win
         {
             try
             {
-                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.快捷键操作)
+                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxLeft1.Enabled = this.cbxLeft2.Enabled = true;
                 }
@@ -121,7 +121,7 @@ namespace galvorio.Win
         {
             try
             {
-                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.快捷键操作)
+                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxRight1.Enabled = this.cbxRight2.Enabled = true;
                 }
@@ -139,7 +139,7 @@ namespace galvorio.Win
         {
             try
             {
-                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.快捷键操作)
+                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxRightDown1.Enabled = this.cbxRightDown2.Enabled = true;
                 }
@@ -157,7 +157,7 @@ namespace galvorio.Win
         {
             try
             {
-                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.快捷键操作)
+                if (((TriggerCornerFunType) Enum.Parse(typeof(TriggerCornerFunType), ((ComboBox) sender).SelectedValue.ToString())) == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxUp1.Enabled = this.cbxUp2.Enabled = true;
                 }

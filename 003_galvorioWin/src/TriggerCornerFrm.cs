@@ -215,9 +215,9 @@ namespace galvorio.Win
                 // leaves the enabled state as it was.
                 TriggerCornerFunType bFunType = (TriggerCornerFunType)Enum.Parse(typeof(TriggerCornerFunType), obj.SelectedValue.ToString());
 
-                // Only CTRL_NAME_1 uses the modifier and key boxes. For any other function they
+                // Only 组合快捷键 uses the modifier and key boxes. For any other function they
                 // are disabled but keep their text, and Save still writes that text.
-                if (bFunType == TriggerCornerFunType.CTRL_NAME_1)
+                if (bFunType == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxLT1.Enabled = this.cbxLT2.Enabled = true;
                 }
@@ -242,7 +242,7 @@ namespace galvorio.Win
                 ComboBox obj = (ComboBox)sender;
                 TriggerCornerFunType bFunType = (TriggerCornerFunType)Enum.Parse(typeof(TriggerCornerFunType), obj.SelectedValue.ToString());
 
-                if (bFunType == TriggerCornerFunType.CTRL_NAME_1)
+                if (bFunType == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxRT1.Enabled = this.cbxRT2.Enabled = true;
                 }
@@ -267,7 +267,7 @@ namespace galvorio.Win
                 ComboBox obj = (ComboBox)sender;
                 TriggerCornerFunType bFunType = (TriggerCornerFunType)Enum.Parse(typeof(TriggerCornerFunType), obj.SelectedValue.ToString());
 
-                if (bFunType == TriggerCornerFunType.CTRL_NAME_1)
+                if (bFunType == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxLB1.Enabled = this.cbxLB2.Enabled = true;
                 }
@@ -292,7 +292,7 @@ namespace galvorio.Win
                 ComboBox obj = (ComboBox)sender;
                 TriggerCornerFunType bFunType = (TriggerCornerFunType)Enum.Parse(typeof(TriggerCornerFunType), obj.SelectedValue.ToString());
 
-                if (bFunType == TriggerCornerFunType.CTRL_NAME_1)
+                if (bFunType == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxRB1.Enabled = this.cbxRB2.Enabled = true;
                 }
@@ -317,7 +317,7 @@ namespace galvorio.Win
                 ComboBox obj = (ComboBox)sender;
                 TriggerCornerFunType bFunType = (TriggerCornerFunType)Enum.Parse(typeof(TriggerCornerFunType), obj.SelectedValue.ToString());
 
-                if (bFunType == TriggerCornerFunType.CTRL_NAME_1)
+                if (bFunType == TriggerCornerFunType.组合快捷键)
                 {
                     this.cbxMRD1.Enabled = this.cbxMRD2.Enabled = true;
                 }

@@ -13,7 +13,7 @@ namespace galvorio.Tests
     public class CommonHelperTests
     {
         [Test]
-        public void AliasesShareOneRowAndOneDescription()
+        public void EnumViewHasOneRowAValueWithItsDescription()
         {
             DataView view = FrameEnumHelper.GetEnumView(typeof(TriggerCornerFunType));
             Assert.AreEqual(5, view.Count);
@@ -23,9 +23,8 @@ namespace galvorio.Tests
                 Assert.AreEqual(i.ToString(), view[i]["key"]);
                 Assert.AreEqual(descriptions[i], view[i]["value"]);
             }
-            Assert.AreEqual("切换窗口", FrameEnumHelper.GetEnumDescription(TriggerCornerFunType.ApplySwitchWindows));
+            Assert.AreEqual("切换窗口", FrameEnumHelper.GetEnumDescription(TriggerCornerFunType.切换窗口));
             Assert.AreEqual(TriggerCornerFunType.组合快捷键, (TriggerCornerFunType)Enum.Parse(typeof(TriggerCornerFunType), view[2]["key"].ToString()));
-            Assert.AreEqual(TriggerCornerFunType.CTRL_NAME_1, TriggerCornerFunType.ShortKeyCenter);
             Assert.AreNotSame(view, FrameEnumHelper.GetEnumView(typeof(TriggerCornerFunType)), "a new view each call");
 
             DataView modifiers = FrameEnumHelper.GetEnumView(typeof(HotKey.KeyModifiers));

@@ -205,7 +205,7 @@ namespace galvorio.Tests
             for (int i = 0; i < directions.Length; i++)
             {
                 DataRow row = ds.Tables["MouseGesture"].Select("MouseGestureType='" + directions[i] + "'")[0];
-                row["FunType"] = ((int)TriggerCornerFunType.ShortKeyCenter).ToString();
+                row["FunType"] = ((int)TriggerCornerFunType.组合快捷键).ToString();
                 row["KeyName1"] = "ALT";
                 row["KeyName2"] = "F" + (i + 1);
             }
@@ -251,7 +251,7 @@ namespace galvorio.Tests
             {
                 form.OnSaveSuccess += () => saved++;
                 form.Show();
-                Field<ComboBox>(form, "cbxLTSel").SelectedValue = ((int)TriggerCornerFunType.CTRL_NAME_1).ToString();
+                Field<ComboBox>(form, "cbxLTSel").SelectedValue = ((int)TriggerCornerFunType.组合快捷键).ToString();
                 Field<ComboBox>(form, "cbxLT1").Text = "ALT";
                 Field<ComboBox>(form, "cbxLT2").Text = "F5";
                 Field<CheckBox>(form, "chkLTIsNeedControlKey").Checked = false;
@@ -261,7 +261,7 @@ namespace galvorio.Tests
             {
                 form.OnSaveSuccess += () => saved++;
                 form.Show();
-                Field<ComboBox>(form, "cbxRight").SelectedValue = ((int)TriggerCornerFunType.TaskMgr).ToString();
+                Field<ComboBox>(form, "cbxRight").SelectedValue = ((int)TriggerCornerFunType.任务管理器).ToString();
                 Field<ToolStripButton>(form, "btnSave").PerformClick();
             }
             Assert.AreEqual(2, saved);
