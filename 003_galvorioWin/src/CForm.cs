@@ -448,7 +448,7 @@ namespace galvorio.Win
             //设置背景并注册鼠标事件
             AddMouseEvent(this.Controls);
             this.BackgroundImage = Remind.m_backgroundImage;
-            Remind.Instance.setHsFormTezt(this.GetType().FullName, this.Text);
+            Remind.Instance.setHsFormText(this.GetType().FullName, this.Text);
             //输入控件开启输入法
             StyleHelper.Instance.OpenControlIME(this.Controls);
 

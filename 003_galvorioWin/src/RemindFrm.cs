@@ -1642,7 +1642,7 @@ namespace galvorio.Win
         }
         private void threadUpdateMethod()
         {
-            if (Remind.Instance.radomCheckUpdate() && isNeedUpdate())
+            if (Remind.Instance.randomCheckUpdate() && isNeedUpdate())
             {
                 try
                 {
@@ -2141,7 +2141,7 @@ namespace galvorio.Win
                 if (m_VoiceWin7 != null)
                     m_VoiceWin7.Pause();
                 if (m_player != null)
-                    m_player.StopT();
+                    m_player.Stop();
             }
             this.Visible = visible;
             timerFrm.Enabled = visible;
@@ -2387,11 +2387,11 @@ namespace galvorio.Win
         private void timerPlaySong_Tick(object sender, EventArgs e)
         {
             timerPlaySong.Enabled = false;
-            m_player.StopT();
+            m_player.Stop();
         }
         private void receiveEmail()
         {
-                Common.Remind.Instance.addRemindRecMutile(Common.SendMail.Instance.receiveEmail());
+                Common.Remind.Instance.addRemindRecMultiple(Common.SendMail.Instance.receiveEmail());
                 Common.SMSHelper.Instance.getNewSMS();
         }
         private void timerReceiveEmailRemind_Tick(object sender, EventArgs e)

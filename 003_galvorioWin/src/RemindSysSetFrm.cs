@@ -1407,7 +1407,7 @@ namespace galvorio.Win
             }
             else
             {
-                mci.Puase();
+                mci.Pause();
                 btnTryPlay.Text = "试播";
             }
         }

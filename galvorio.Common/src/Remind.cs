@@ -314,8 +314,8 @@ namespace galvorio.Common
         /// </summary>
         public string getAssemblyName(string asmName)
         {
-            DirectoryInfo k = new DirectoryInfo(Application.StartupPath);
-            foreach (FileInfo file in k.GetFiles("*.exe"))
+            DirectoryInfo dir = new DirectoryInfo(Application.StartupPath);
+            foreach (FileInfo file in dir.GetFiles("*.exe"))
             {
                 try
                 {
@@ -510,7 +510,7 @@ namespace galvorio.Common
         /// <summary>
         /// 收到的邮件记为提醒记录(主题前加"@r "),最后一封交给提醒窗口
         /// </summary>
-        public void addRemindRecMutile(DataTable mails)
+        public void addRemindRecMultiple(DataTable mails)
         {
             if (mails == null || mails.Rows.Count == 0)
                 return;
@@ -809,7 +809,7 @@ namespace galvorio.Common
         /// <summary>
         /// 随机决定本次是否检查更新
         /// </summary>
-        public bool radomCheckUpdate()
+        public bool randomCheckUpdate()
         {
             return new Random().Next(3) == 0;
         }
@@ -817,7 +817,7 @@ namespace galvorio.Common
         /// <summary>
         /// 记录窗体类型与标题
         /// </summary>
-        public void setHsFormTezt(string formTypeFullName, string text)
+        public void setHsFormText(string formTypeFullName, string text)
         {
             m_htFormText[formTypeFullName] = text;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
@@ -43,7 +42,7 @@ namespace galvorio.Common
                 return;
             grid.AutoGenerateColumns = false;
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            grid.AlternatingRowsDefaultCellStyle.BackColor = Color.FromArgb(230, 244, 255);
+            grid.AlternatingRowsDefaultCellStyle.BackColor = Remind.m_ColorControlOnTsMainLight;
         }
 
         /// <summary>

@@ -23,12 +23,12 @@ namespace galvorio.Common
             mciSendString("play " + Alias, null, 0, IntPtr.Zero);
         }
 
-        public void Puase()
+        public void Pause()
         {
             mciSendString("pause " + Alias, null, 0, IntPtr.Zero);
         }
 
-        public void StopT()
+        public void Stop()
         {
             mciSendString("stop " + Alias, null, 0, IntPtr.Zero);
             mciSendString("close " + Alias, null, 0, IntPtr.Zero);

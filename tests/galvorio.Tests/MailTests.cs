@@ -35,7 +35,7 @@ namespace galvorio.Tests
             Assert.AreEqual("附件内容", File.ReadAllText(found.Rows[0]["AttachmentPath"].ToString()));
             Assert.AreEqual(0, SendMail.Instance.receiveEmailForSubject("其它主题").Rows.Count);
 
-            Remind.Instance.addRemindRecMutile(SendMail.Instance.receiveEmail());
+            Remind.Instance.addRemindRecMultiple(SendMail.Instance.receiveEmail());
             DataRow[] rec = Remind.Instance.readXml(Remind.m_pathRemind).Tables["RemindRec"].Select("RemindSub='@r 周报 第1期'");
             Assert.AreEqual(1, rec.Length);
             Assert.AreEqual("1", rec[0]["IsAttachment"]);
@@ -51,7 +51,7 @@ namespace galvorio.Tests
         {
             TestEnv.SetRow(Remind.m_pathRemind, "EmailSet", "pop", "127.0.0.1:1");
             Assert.IsNull(SendMail.Instance.receiveEmail());
-            Assert.DoesNotThrow(() => Remind.Instance.addRemindRecMutile(SendMail.Instance.receiveEmail()));
+            Assert.DoesNotThrow(() => Remind.Instance.addRemindRecMultiple(SendMail.Instance.receiveEmail()));
         }
 
         [Test]

@@ -308,7 +308,7 @@ namespace galvorio.Tests
             SendMail.Instance.sendmail("b@galvorio.test", "小陈", "聚餐", new System.Collections.ArrayList(),
                 new System.Collections.ArrayList { "a@galvorio.test" }, "周五晚上六点见", new System.Collections.ArrayList());
             Servers.WaitForMail("a@galvorio.test", "apass", 1);
-            Remind.Instance.addRemindRecMutile(SendMail.Instance.receiveEmail());
+            Remind.Instance.addRemindRecMultiple(SendMail.Instance.receiveEmail());
             Start();
             Send(Remind.m_isReceiveEmail);
             Remind.m_isReceiveEmail = "";
