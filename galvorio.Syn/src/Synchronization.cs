@@ -160,8 +160,6 @@ namespace galvorio.Syn
             //对于旧的用户数据并不包含此列,程序中统一加上,权限选项
             if (!m_dsSynchronization.Tables["SynSet"].Columns.Contains("Ex"))
                 m_dsSynchronization.Tables["SynSet"].Columns.Add("Ex", typeof(string));
-            m_dtSynSet = new DataTable();
-            m_dtSynRec = new DataTable();
 
             m_dtSynSet = m_dsSynchronization.Tables["SynSet"];
             m_dtSynRec = m_dsSynchronization.Tables["SynRec"];
@@ -266,7 +264,6 @@ namespace galvorio.Syn
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
             
-            BackgroundWorker worker = sender as BackgroundWorker;
             bool bl = false;
             ArrayList al;
             // The task is the one named when this worker started, whatever was started since. An
@@ -444,7 +441,7 @@ namespace galvorio.Syn
                 m_Exs = dr["Ex"].ToString().Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
                 DirectoryInfo difAim = new DirectoryInfo(Remind.Instance.m_pathSynTempAttach + SynchronizationCommon.Instance.getLastPath(dr["Source"].ToString()));
                 if (!difAim.Exists) difAim.Create();
-                CopyDirctory(difSource, difAim,swLog);
+                CopyDirectory(difSource, difAim,swLog);
 
                 #endregion
             }
@@ -478,11 +475,11 @@ namespace galvorio.Syn
                 #region 压缩包附加到导出列表
                 string strHourSec = DateTime.Now.ToString("yyyy-MM-dd")
                                             +" "
-                                            + (@DateTime.Now.Hour.ToString().Length == 2 ? @DateTime.Now.Hour.ToString() : "0" + @DateTime.Now.Hour.ToString())
+                                            + (DateTime.Now.Hour.ToString().Length == 2 ? DateTime.Now.Hour.ToString() : "0" + DateTime.Now.Hour.ToString())
                                             + "_" 
-                                            + (@DateTime.Now.Minute.ToString().Length == 2 ? @DateTime.Now.Minute.ToString() : "0" + @DateTime.Now.Minute.ToString())
+                                            + (DateTime.Now.Minute.ToString().Length == 2 ? DateTime.Now.Minute.ToString() : "0" + DateTime.Now.Minute.ToString())
                                             + "_"
-                                            + (@DateTime.Now.Second.ToString().Length==2?@DateTime.Now.Second.ToString():"0"+ @DateTime.Now.Second.ToString());
+                                            + (DateTime.Now.Second.ToString().Length==2?DateTime.Now.Second.ToString():"0"+ DateTime.Now.Second.ToString());
 
                 string name = Remind.Instance.m_pathSynAttach + "[" + SynchronizationCommon.Instance.getLastIndex(m_dsSynchronization, FrontFlag.SynExport.ToString()) + "]" + strHourSec + ".Cobibi";
                 al = addSynAttachAndZip(name);
@@ -562,7 +559,7 @@ namespace galvorio.Syn
         /// </summary>
         /// <param name="difSource"></param>
         /// <param name="difAim"></param>
-        private void CopyDirctory(DirectoryInfo difSource, DirectoryInfo difAim ,TextWriter sw)
+        private void CopyDirectory(DirectoryInfo difSource, DirectoryInfo difAim ,TextWriter sw)
         {
            
             try
@@ -578,7 +575,7 @@ namespace galvorio.Syn
                     }
                     DateTime LastWriteTime = fi.LastWriteTime;
                     m_difAimName = difAim + "\\" + fi.Name;
-                    DateTime flag = DateTime.Now;
+                    DateTime recordTime = DateTime.Now;
                     DataRow[] synRecs = m_dtSynRec.Select("FullName='" + FileFullName.Replace("'", "''") + "'");
                     if (synRecs.Length == 0)
                     {
@@ -597,11 +594,11 @@ namespace galvorio.Syn
                     {
                         foreach (DataRow synRec in synRecs)
                         {
-                            flag = Convert.ToDateTime(synRec["ModifyTime"]);
+                            recordTime = Convert.ToDateTime(synRec["ModifyTime"]);
                             synRec["ModifyTime"] = LastWriteTime.ToString("yyyy-MM-dd HH:mm:ss");
                             break;
                         }
-                        TimeSpan ts = LastWriteTime.Subtract(flag);
+                        TimeSpan ts = LastWriteTime.Subtract(recordTime);
                         if (ts.TotalMinutes > 1 || ts.TotalSeconds > 10) //这样比较是因为拷来的时间会丢失秒
                         {
                             backgroundWorker1.ReportProgress(m_Count);
@@ -637,7 +634,7 @@ namespace galvorio.Syn
                         if (isContinue) continue;
                         DirectoryInfo difTemp = new DirectoryInfo(difAim.FullName + "\\" + name);
                         
-                        CopyDirctory(dirTemp, difTemp , sw);                      //递归
+                        CopyDirectory(dirTemp, difTemp , sw);                      //递归
                     }
                 }
                 #endregion
@@ -928,7 +925,7 @@ namespace galvorio.Syn
         /// <returns></returns>
         private bool EmailConnect(string pwd, string pop, string ServerUserName)
         {
-            m_myPop3 = new jmail.POP3Class(); ;    
+            m_myPop3 = new jmail.POP3Class();
             try
             {
                 m_myPop3.Connect(ServerUserName, pwd, pop, 110);
@@ -1095,7 +1092,7 @@ namespace galvorio.Syn
                     //找到完整文件数加以比较
                     int lastLeft = name.IndexOf("(");
                     int lastRight = name.IndexOf(")");
-                    string length = name.Substring(lastLeft + 1, lastRight - lastLeft - 1).ToString();
+                    string length = name.Substring(lastLeft + 1, lastRight - lastLeft - 1);
                     name = name.Substring(0, lastLeft) + ".Cobibi";
                     if (di.GetFiles(name.Replace(".Cobibi", "") + "*").Length.ToString() != length)
                     {
@@ -1362,7 +1359,7 @@ namespace galvorio.Syn
                 #region 拷贝源文件
                 DirectoryInfo difSource = new DirectoryInfo(dr["Source"].ToString());
                 m_Exs = dr["Ex"].ToString().Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
-                scanCopyDirctory(difSource);
+                scanCopyDirectory(difSource);
 
                 #endregion
             }
@@ -1373,7 +1370,7 @@ namespace galvorio.Syn
         /// 扫描源目录,将未记录的文件加入同步记录
         /// </summary>
         /// <param name="difSource"></param>
-        private void scanCopyDirctory(DirectoryInfo difSource)
+        private void scanCopyDirectory(DirectoryInfo difSource)
         {
             try
             {
@@ -1411,7 +1408,7 @@ namespace galvorio.Syn
                         }
                         if (isContinue) continue;
 
-                        scanCopyDirctory(dirTemp);                      //递归
+                        scanCopyDirectory(dirTemp);                      //递归
                     }
                 }
                 #endregion
@@ -1566,7 +1563,6 @@ namespace galvorio.Syn
             int i;
             int lastIndexOrder;
             i = name.IndexOf("]");
-            lastIndexOrder = 0;
            
             lastIndexOrder = Convert.ToInt32(name.Substring(1, i - 1));
             if (m_dsSynchronization.Tables["SynImport"].Select("FileName like '%" + (lastIndexOrder - 1) + "]%'").Length == 0)
