@@ -72,7 +72,7 @@ namespace galvorio.Tests
             Assert.AreEqual("备份的速记", Remind.Instance.readXml(Remind.m_pathMenology).Tables["FastMemo"].Rows[0]["MemoContent"]);
 
             string foreign = Path.Combine(m_config, "foreign.RD");
-            ZipClass.Zip(TestEnv.RepoPath("003_galvorioWin/Config"), foreign, "another password");
+            ZipClass.Zip(TestEnv.RepoPath("galvorio.Win/Config"), foreign, "another password");
             Assert.AreNotEqual("还原成功", Remind.Instance.importDB(foreign), "a backup with another password is refused");
             Assert.AreEqual("杭州", Remind.Instance.readXml(Remind.m_pathRemind).Tables["CommonInfo"].Rows[0]["WeatherCity"]);
         }

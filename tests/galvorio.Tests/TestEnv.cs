@@ -31,7 +31,7 @@ namespace galvorio.Tests
             string config = PathOf("Config");
             if (Directory.Exists(config)) Directory.Delete(config, true);
             Directory.CreateDirectory(config);
-            foreach (string file in Directory.GetFiles(RepoPath("003_galvorioWin/Config")))
+            foreach (string file in Directory.GetFiles(RepoPath("galvorio.Win/Config")))
                 File.Copy(file, Path.Combine(config, Path.GetFileName(file)));
             return config;
         }
