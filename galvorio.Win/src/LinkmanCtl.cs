@@ -61,7 +61,7 @@ namespace galvorio.Win
 
         #region 构造函数及单实例
 
-        private static LinkmanCtl m_Instanse = null;
+        private static LinkmanCtl m_Instance = null;
 
         public LinkmanCtl()
 	    {
@@ -76,13 +76,13 @@ namespace galvorio.Win
         /// One shared instance, created on first read; the public constructor can still create
         /// separate ones.
         /// </summary>
-        public static LinkmanCtl Instanse
+        public static LinkmanCtl Instance
         {
             get
             {
-                if (LinkmanCtl.m_Instanse == null)
-                    LinkmanCtl.m_Instanse = new LinkmanCtl();
-                return LinkmanCtl.m_Instanse;
+                if (LinkmanCtl.m_Instance == null)
+                    LinkmanCtl.m_Instance = new LinkmanCtl();
+                return LinkmanCtl.m_Instance;
             }
         }
 

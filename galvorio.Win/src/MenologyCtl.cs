@@ -11,15 +11,15 @@ namespace galvorio.Win
     /// </summary>
     public class MenologyCtl : CUserControl
     {
-        private static MenologyCtl m_Instanse = null;
+        private static MenologyCtl m_Instance = null;
 
-        public static MenologyCtl Instanse
+        public static MenologyCtl Instance
         {
             get
             {
-                if (m_Instanse == null)
-                    m_Instanse = new MenologyCtl();
-                return m_Instanse;
+                if (m_Instance == null)
+                    m_Instance = new MenologyCtl();
+                return m_Instance;
             }
         }
 

@@ -224,9 +224,9 @@ namespace galvorio.Win
 
         public int RemoveXButton(int iHWND)
         {
-            int m_iHMenu;
-            m_iHMenu = GetSystemMenu(this.Handle.ToInt32(), 0);
-            return RemoveMenu(m_iHMenu, 6, 1024);
+            int hMenu;
+            hMenu = GetSystemMenu(this.Handle.ToInt32(), 0);
+            return RemoveMenu(hMenu, 6, 1024);
         }
         protected override void WndProc(ref System.Windows.Forms.Message SystemMessage)
         {
@@ -242,7 +242,7 @@ namespace galvorio.Win
                     } 
                     base.WndProc(ref SystemMessage);
                     break;
-                case 0x004a: //自定义消息
+                case Common.Remind.WM_COPYDATA: //自定义消息
                     SetForegroundWindow(this.Handle);
                     Common.Remind.COPYDATASTRUCT mystr = new Common.Remind.COPYDATASTRUCT();
                     Type mytype = mystr.GetType();
@@ -307,7 +307,7 @@ namespace galvorio.Win
                         string[] CloseRemind = strReason.Split(new string[] { "|" }, StringSplitOptions.None);
                         if (CloseRemind[1].Contains(content))
                             return;
-                        content = "true|" + CloseRemind[1].ToString() + "\r\n" + content;
+                        content = "true|" + CloseRemind[1] + "\r\n" + content;
                         cfa.AppSettings.Settings["CloseRemind"].Value = content;
                         cfa.Save(ConfigurationSaveMode.Full);
                         ConfigurationManager.RefreshSection("appSettings");
@@ -323,7 +323,7 @@ namespace galvorio.Win
                         string[] OpenRemind = strReason.Split(new string[] { "|" }, StringSplitOptions.None);
                         if (OpenRemind[1].Contains(content))
                             return;
-                        content = "true|" + OpenRemind[1].ToString() + "\r\n" + content;
+                        content = "true|" + OpenRemind[1] + "\r\n" + content;
                         cfa.AppSettings.Settings["OpenRemind"].Value = content;
                         cfa.Save(ConfigurationSaveMode.Full);
                         ConfigurationManager.RefreshSection("appSettings");
@@ -357,11 +357,11 @@ namespace galvorio.Win
                         string[] strSplit = strTemp.Split(new string[] { Remind.m_paraGalvoRio }, StringSplitOptions.None);
                         if (strSplit.Length != 6)
                             return;
-                        string RemindId = strSplit[1].ToString();
-                        string subject = strSplit[2].ToString().Replace("@r ","");
-                        string content = strSplit[3].ToString();
-                        string RegPath = strSplit[4].ToString().Trim();
-                        bool isAttachment =(strSplit[5].ToString().Trim() == "0" ? false : true);
+                        string RemindId = strSplit[1];
+                        string subject = strSplit[2].Replace("@r ","");
+                        string content = strSplit[3];
+                        string RegPath = strSplit[4].Trim();
+                        bool isAttachment =(strSplit[5].Trim() == "0" ? false : true);
                         SendMailSelectFrm frm3 = new SendMailSelectFrm(RemindId, RegPath, subject, content, true, false, true, false, isAttachment,false);
                         frm3.Show();
                     }
@@ -904,8 +904,8 @@ namespace galvorio.Win
                     string[] strC = dr["RemindContent"].ToString().Split(new string[] { @"\r\n" },StringSplitOptions.RemoveEmptyEntries);
                     for (int j = 0; j < strC.Length; j++)
                     {
-                        if (Encoding.Default.GetBytes(strC[j].ToString()).Length > icount)
-                            icount = Encoding.Default.GetBytes(strC[j].ToString()).Length;
+                        if (Encoding.Default.GetBytes(strC[j]).Length > icount)
+                            icount = Encoding.Default.GetBytes(strC[j]).Length;
                     }
                 }
             }
@@ -1373,7 +1373,7 @@ namespace galvorio.Win
             reFreshData(false,false);
             string message = "reFreshData";
             Common.Remind.Instance.CallRemindSetCtl(message);
-            MenologyCtl.Instanse.reFreshData();
+            MenologyCtl.Instance.reFreshData();
         }
         private void showWeatherDetail()
         {
@@ -1542,20 +1542,20 @@ namespace galvorio.Win
             int i = 0;
             m_ht.Clear();
             DirectoryInfo dirDel = new DirectoryInfo(Application.StartupPath + "\\Image");
-            FileInfo[] myFant = dirDel.GetFiles("*.jpg");
-            foreach (FileInfo file in myFant)
+            FileInfo[] files = dirDel.GetFiles("*.jpg");
+            foreach (FileInfo file in files)
             {
                 m_ht.Add(i, file.Name);
                 i++;
             }
-            myFant = dirDel.GetFiles("*.gif");
-            foreach (FileInfo file in myFant)
+            files = dirDel.GetFiles("*.gif");
+            foreach (FileInfo file in files)
             {
                 m_ht.Add(i, file.Name);
                 i++;
             }
-            myFant = dirDel.GetFiles("*.bmp");
-            foreach (FileInfo file in myFant)
+            files = dirDel.GetFiles("*.bmp");
+            foreach (FileInfo file in files)
             {
                 m_ht.Add(i, file.Name);
                 i++;
@@ -1563,20 +1563,20 @@ namespace galvorio.Win
             i = 0;
             m_htBackgroundImage.Clear();
             dirDel = new DirectoryInfo(Application.StartupPath + "\\Images\\backgroundImage");
-            myFant = dirDel.GetFiles("*.jpg");
-            foreach (FileInfo file in myFant)
+            files = dirDel.GetFiles("*.jpg");
+            foreach (FileInfo file in files)
             {
                 m_htBackgroundImage.Add(i, file.Name);
                 i++;
             }
-            myFant = dirDel.GetFiles("*.gif");
-            foreach (FileInfo file in myFant)
+            files = dirDel.GetFiles("*.gif");
+            foreach (FileInfo file in files)
             {
                 m_htBackgroundImage.Add(i, file.Name);
                 i++;
             }
-            myFant = dirDel.GetFiles("*.bmp");
-            foreach (FileInfo file in myFant)
+            files = dirDel.GetFiles("*.bmp");
+            foreach (FileInfo file in files)
             {
                 m_htBackgroundImage.Add(i, file.Name);
                 i++;
@@ -1588,14 +1588,14 @@ namespace galvorio.Win
             if (m_isFirstStart)//只是在第一次开机时，弹出窗口
             {
                 Remind.Instance.addRemindRecSingle("开机时间", "系统于 " + Common.Remind.Instance.AppStartTime.ToString("yyyy-MM-dd HH:mm") + " 开机.", "1", "0", "0", "");
-                string strReason = System.Configuration.ConfigurationManager.AppSettings["OpenRemind"].ToString();
+                string strReason = System.Configuration.ConfigurationManager.AppSettings["OpenRemind"];
                 string[] OpenRemind = strReason.Split(new string[] { "|" }, StringSplitOptions.None);
-                if (OpenRemind[0].ToString().ToLower() == "true")
+                if (OpenRemind[0].ToLower() == "true")
                 {
-                    if (!Remind.Instance.showMessageQuestionLocalAutoClose(OpenRemind[1].ToString() + ",\r\n 下次是否还需提醒?", Common.Remind.m_name, 3))
+                    if (!Remind.Instance.showMessageQuestionLocalAutoClose(OpenRemind[1] + ",\r\n 下次是否还需提醒?", Common.Remind.m_name, 3))
                     {
                         System.Configuration.Configuration cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-                        cfa.AppSettings.Settings["OpenRemind"].Value = "false|" + OpenRemind[1].ToString();
+                        cfa.AppSettings.Settings["OpenRemind"].Value = "false|" + OpenRemind[1];
                         cfa.Save(ConfigurationSaveMode.Full);
                         ConfigurationManager.RefreshSection("appSettings");
                     }
@@ -1695,8 +1695,8 @@ namespace galvorio.Win
             {
                 return false;
             }
-            int count_ = updater.CheckForUpdate(serverFile, updateXMLPath,out htSet);
-            if (count_ > 0)
+            int count = updater.CheckForUpdate(serverFile, updateXMLPath,out htSet);
+            if (count > 0)
             {
                
                 string strToShow = updater.Content;
@@ -1957,9 +1957,9 @@ namespace galvorio.Win
             }
             else
             {
-                double P = Convert.ToDouble(row["Period"]);
-                int a = (int)(P);
-                dt = dt.AddMonths(a);
+                double period = Convert.ToDouble(row["Period"]);
+                int months = (int)period;
+                dt = dt.AddMonths(months);
                 ts = dt.Subtract(DateTime.Now);
                 if (ts.TotalHours < 0 && ts.TotalHours >= -1000)
                     dt = JustTimeFor(dt, row);
@@ -1975,23 +1975,21 @@ namespace galvorio.Win
         }
         private DateTime dealFixRemind(DataRow row)
         {
-            int P = (int)Math.Floor(Convert.ToDouble(row["Period"].ToString()));
-            string Unit = row["unit"].ToString();
             string RemindContent = row["RemindContent"].ToString();
             if (RemindContent == "整点报时")//整点报时
             {
-                int min =  System.DateTime.Now.Hour;
+                int hour =  System.DateTime.Now.Hour;
                 DateTime dayTemp = System.DateTime.Now;
-                if (min == 23)
+                if (hour == 23)
                 {
-                    min = 0;
+                    hour = 0;
                     dayTemp = dayTemp.AddDays(1);
                 }
                 else
                 {
-                    min++;
+                    hour++;
                 }
-                string strYMD = dayTemp.ToString("yyyy-MM-dd")+" "+min+":00";
+                string strYMD = dayTemp.ToString("yyyy-MM-dd")+" "+hour+":00";
                 DateTime dtTemp = System.Convert.ToDateTime(strYMD);
                 //取整点
                 return dtTemp;
@@ -2059,11 +2057,11 @@ namespace galvorio.Win
                         timeUnit = Convert.ToInt16(dr["unit"]);
                         timeSpan = Convert.ToDouble(dr["afterTime"]);
                         if (timeUnit == 0)
-                            dt = Convert.ToDateTime(dt.AddHours(timeSpan));
+                            dt = dt.AddHours(timeSpan);
                         else if (timeUnit == 1)
-                            dt = Convert.ToDateTime(dt.AddDays(timeSpan));
+                            dt = dt.AddDays(timeSpan);
                         else
-                            dt = Convert.ToDateTime(dt.AddMonths((int)timeSpan));
+                            dt = dt.AddMonths((int)timeSpan);
                         dr["remindTime"] = dt.ToString("yyyy-MM-dd HH:mm:ss");
                         result = true;
                     }
@@ -2188,11 +2186,11 @@ namespace galvorio.Win
                             string[] strSplit = strTemp.Split(new string[] { Remind.m_paraGalvoRio }, StringSplitOptions.None);
                             if (strSplit.Length != 6)
                                 return;
-                            string RemindId = strSplit[1].ToString();
-                            string subject = strSplit[2].ToString().Replace("@r ", "");
-                            string content = strSplit[3].ToString();
-                            string RegPath = strSplit[4].ToString().Trim();
-                            bool isAttachment = (strSplit[5].ToString().Trim() == "0" ? false : true);
+                            string RemindId = strSplit[1];
+                            string subject = strSplit[2].Replace("@r ", "");
+                            string content = strSplit[3];
+                            string RegPath = strSplit[4].Trim();
+                            bool isAttachment = (strSplit[5].Trim() == "0" ? false : true);
                             SendMailSelectFrm frm3 = new SendMailSelectFrm(RemindId, RegPath, subject, content, true, false, true, false, isAttachment,false);
                             frm3.Show();
                         }
@@ -2370,7 +2368,7 @@ namespace galvorio.Win
         {
             if (System.DateTime.Now.Hour >= 10)
             {
-                LinkmanCtl.Instanse.timerBirthday_Tick();
+                LinkmanCtl.Instance.timerBirthday_Tick();
                 m_dsRemind = new DataSet();
                 m_dsRemind.Merge(getDataSet());
             }
@@ -2439,7 +2437,7 @@ namespace galvorio.Win
                     System.Configuration.Configuration cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                     string strShutdown = cfa.AppSettings.Settings["ForceClose"].Value.Trim();
                     string[] Shutdown = strShutdown.Split(new string[] { "|" }, StringSplitOptions.None);
-                    if (Shutdown[0].ToString().Trim().ToLower() == "true")
+                    if (Shutdown[0].Trim().ToLower() == "true")
                     {
                         dtShutdown = Convert.ToDateTime(Shutdown[1]);
                         if (dateNow.Equals(dtShutdown.ToString("HH:mm")))
@@ -2705,8 +2703,7 @@ namespace galvorio.Win
         private void syn_onDelgSynExport(ArrayList al)
         {
             galvorio.Syn.Synchronization syn = new galvorio.Syn.Synchronization();
-            ArrayList alResult = new ArrayList();
-            alResult=syn.getNotSendFile();
+            ArrayList alResult = syn.getNotSendFile();
             if (alResult.Count != 0)//有要发送的
             {
                 Common.Remind.Instance.CallRemindSetCtl("reFreshDataSynExport");
@@ -2875,8 +2872,7 @@ namespace galvorio.Win
         {
             try
             {
-                DataTable m_dt = dt;
-                DataRow[] dr = m_dt.Select("KeyName1='" + KeyName1 + "' and KeyName2='" + KeyName2 + "' and IsUse<>'0'");
+                DataRow[] dr = dt.Select("KeyName1='" + KeyName1 + "' and KeyName2='" + KeyName2 + "' and IsUse<>'0'");
                 if (dr.Length == 0)
                     return;
                 if (dr.Length == 1)//单快捷键
@@ -3304,21 +3300,20 @@ namespace galvorio.Win
                     Common.Remind.Instance.AppStartTime = System.Convert.ToDateTime("2000-01-01");
                     string DelReg = "";
                     string DelRegPath = "";
-                    RegeditEdit reg = new RegeditEdit();
                     foreach (DataRow dr in m_dsRemind.Tables["DelAutoStart"].Rows)
                     {
                         DelRegPath = System.IO.Path.GetDirectoryName(dr["RegPath"].ToString());
                         DelReg = System.IO.Path.GetFileName(dr["RegPath"].ToString());
                         RegeditEdit.DeleteRegistPath(DelRegPath, DelReg);
                     }
-                    string strReason = System.Configuration.ConfigurationManager.AppSettings["CloseRemind"].ToString();
+                    string strReason = System.Configuration.ConfigurationManager.AppSettings["CloseRemind"];
                     string[] CloseRemind = strReason.Split(new string[] { "|" }, StringSplitOptions.None);
-                    if (CloseRemind[0].ToString().ToLower() == "true")
+                    if (CloseRemind[0].ToLower() == "true")
                     {
-                        if (!Remind.Instance.showMessageQuestionLocalAutoClose(CloseRemind[1].ToString() + ",\r\n 下次是否还需提醒?", Common.Remind.m_name,3))
+                        if (!Remind.Instance.showMessageQuestionLocalAutoClose(CloseRemind[1] + ",\r\n 下次是否还需提醒?", Common.Remind.m_name,3))
                         {
                             System.Configuration.Configuration cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-                            cfa.AppSettings.Settings["CloseRemind"].Value = "false|" + CloseRemind[1].ToString();
+                            cfa.AppSettings.Settings["CloseRemind"].Value = "false|" + CloseRemind[1];
                             cfa.Save(ConfigurationSaveMode.Full);
                             ConfigurationManager.RefreshSection("appSettings");
                         }

@@ -35,14 +35,14 @@ namespace galvorio.Tests
             AddContact("小黑", "不详", true, false);
             AddContact("小明", DateTime.Today.AddYears(-30).ToString("yyyy-MM-dd"), true, false);
             AddContact("小红", DateTime.Today.AddYears(-30).AddDays(1).ToString("yyyy-MM-dd"), true, false);
-            LinkmanCtl.Instanse.timerBirthday_Tick();
+            LinkmanCtl.Instance.timerBirthday_Tick();
             Servers.WaitForMail("a@galvorio.test", "apass", 1);
             DataTable mails = SendMail.Instance.receiveEmailForSubject("给 小明 的一封信");
             Assert.AreEqual(1, mails.Rows.Count);
             StringAssert.Contains("亲爱的小明", mails.Rows[0]["Content"].ToString());
             StringAssert.Contains(DateTime.Now.ToString("M月d日"), mails.Rows[0]["Content"].ToString());
 
-            LinkmanCtl.Instanse.timerBirthday_Tick();
+            LinkmanCtl.Instance.timerBirthday_Tick();
             System.Threading.Thread.Sleep(2000);
             Assert.AreEqual(1, SendMail.Instance.receiveEmail().Rows.Count, "no second greeting today, none for another day's birthday");
         }
@@ -55,7 +55,7 @@ namespace galvorio.Tests
             while (ChineseCalendarHelper.GetChineseDateTime(birthday).Substring(6) != today || birthday.ToString("MM-dd") == DateTime.Today.ToString("MM-dd"))
                 birthday = birthday.AddDays(1);
             AddContact("阿农", birthday.ToString("yyyy-MM-dd"), true, true);
-            LinkmanCtl.Instanse.timerBirthday_Tick();
+            LinkmanCtl.Instance.timerBirthday_Tick();
             Servers.WaitForMail("a@galvorio.test", "apass", 1);
             Assert.AreEqual(1, SendMail.Instance.receiveEmailForSubject("给 阿农 的一封信").Rows.Count);
         }
