@@ -78,7 +78,7 @@ namespace galvorio.Win
 					m_FuncDataSet.AcceptChanges();
 
 					// 有效功能列表
-					int i = 0;; 
+					int i = 0;
 					// Ids are trimmed here, so FuncEnabled and OperateEnabled match only an exact,
 					// unpadded id. The lists are emptied first, so only the given ids stay.
 					m_FuncList.Clear();

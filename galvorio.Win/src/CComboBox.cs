@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
@@ -260,8 +259,6 @@ namespace galvorio.Win
                 catch (Exception exp)
                 {
                     CMessageBox.ShowError(exp);
-                    Dictionary<string, string> pars = new Dictionary<string, string>();
-                    pars.Add("message", exp.Message);
                 }
             }
         }
@@ -347,17 +344,17 @@ namespace galvorio.Win
                 Rectangle rect = e.Bounds;
                 if (e.Index >= 0)
                 {
-                    string n = "";
+                    string text = "";
                     if (DataSource != null)
                     {
                         // Bound items are DataRowView, so the text comes from the DisplayMember
                         // column. Unbound items use ToString.
                         DataRowView drv = (DataRowView)this.Items[e.Index];
-                        n = drv.Row[DisplayMember].ToString();
+                        text = drv.Row[DisplayMember].ToString();
                     }
                     else
                     {
-                        n = this.Items[e.Index].ToString();
+                        text = this.Items[e.Index].ToString();
                     }
                     // The disabled edit part is painted with the normal background and text
                     // colours, so it looks the same as an editable box.
@@ -366,19 +363,19 @@ namespace galvorio.Win
                     if ((e.State & disabled) == disabled)
                     {
                         e.Graphics.FillRectangle(SystemBrushes.ControlLightLight, rect);
-                        g.DrawString(n, e.Font, SystemBrushes.ControlText, rect);
+                        g.DrawString(text, e.Font, SystemBrushes.ControlText, rect);
                         e.DrawFocusRectangle();
                     }
                     else if ((e.State & selected) == selected)
                     {
                         e.Graphics.FillRectangle(SystemBrushes.Highlight, rect);
-                        g.DrawString(n, e.Font, SystemBrushes.HighlightText, rect);
+                        g.DrawString(text, e.Font, SystemBrushes.HighlightText, rect);
                         e.DrawFocusRectangle();
                     }
                     else
                     {
                         e.Graphics.FillRectangle(SystemBrushes.ControlLightLight, rect);
-                        g.DrawString(n, e.Font, SystemBrushes.ControlText, rect);
+                        g.DrawString(text, e.Font, SystemBrushes.ControlText, rect);
                         e.DrawFocusRectangle();
                     }
                 }

@@ -71,11 +71,11 @@ namespace galvorio.Win
         {
             add
             {
-                _ValueChanged_EventHandler = (EventHandler)(EventHandler)MulticastDelegate.Combine(_ValueChanged_EventHandler, value);
+                _ValueChanged_EventHandler = (EventHandler)MulticastDelegate.Combine(_ValueChanged_EventHandler, value);
             }
             remove
             {
-                _ValueChanged_EventHandler = (EventHandler)(EventHandler)MulticastDelegate.Remove(_ValueChanged_EventHandler, value);
+                _ValueChanged_EventHandler = (EventHandler)MulticastDelegate.Remove(_ValueChanged_EventHandler, value);
             }
         }
         #endregion

@@ -361,13 +361,13 @@ namespace galvorio.Win
             // so later controls are not checked.
             for (int i = 0; i < ValidateControls.Count; i++)
             {
-                object aobj_temp = ValidateControls[i];
+                object item = ValidateControls[i];
                 // Tag must be set on the form, because Tag.ToString() throws on null. Tag is
                 // passed to DoValidate together with the control.
-                if (!ValidateHelper.Instance.DoValidate(this.Tag.ToString(), aobj_temp))
+                if (!ValidateHelper.Instance.DoValidate(this.Tag.ToString(), item))
                 {
-                    if (aobj_temp is Control)
-                        ((Control)aobj_temp).Focus();
+                    if (item is Control)
+                        ((Control)item).Focus();
                     return false;
                 }
             }

@@ -91,8 +91,8 @@ namespace galvorio.Win
                 // the boxes unchanged.
                 string[] item = strSelect.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
                 if (item.Length != 2) return;
-                this.txtStockName.Text = item[1].ToString().Trim();
-                this.txtStockValue.Text = item[0].ToString();
+                this.txtStockName.Text = item[1].Trim();
+                this.txtStockValue.Text = item[0];
                 this.lbStock.Visible = false;
             }
             else
@@ -116,7 +116,7 @@ namespace galvorio.Win
                         //手动输入代码识别控制
                         string type = "";
                         string url = "";
-                        string imforMation = "";
+                        string information = "";
                         string name = "";
                         string market = "";
                         // Only a six-digit entry with no local match is looked up online. Both the
@@ -126,11 +126,11 @@ namespace galvorio.Win
                             market = "sh";
                             type = market + this.txtStockName.Text.Trim();
                             url = Remind.m_AddressStock + type;
-                            imforMation = Remind.Instance.getWebsource(url);
+                            information = Remind.Instance.getWebsource(url);
                             // A reply with more than ten comma-separated fields counts as a found
                             // stock. The name is the text after the first double quote of the
                             // first field.
-                            string[] strAttribute = imforMation.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] strAttribute = information.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                             if (strAttribute.Length > 10)
                             {
                                 int indexLeft = strAttribute[0].IndexOf("\"");
@@ -152,8 +152,8 @@ namespace galvorio.Win
                             market = "sz";
                             type = market + this.txtStockName.Text.Trim();
                             url = Remind.m_AddressStock + type;
-                            imforMation = Remind.Instance.getWebsource(url);
-                            strAttribute = imforMation.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                            information = Remind.Instance.getWebsource(url);
+                            strAttribute = information.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                             if (strAttribute.Length > 10)
                             {
                                 int indexLeft = strAttribute[0].IndexOf("\"");
@@ -219,8 +219,8 @@ namespace galvorio.Win
             string strSelect = lb.SelectedItem.ToString();
             string[] item = strSelect.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
             if (item.Length != 2) return;
-            this.txtStockName.Text = item[1].ToString().Trim();
-            this.txtStockValue.Text = item[0].ToString();
+            this.txtStockName.Text = item[1].Trim();
+            this.txtStockValue.Text = item[0];
             lb.Visible = false;
             txtStockName.Select(txtStockName.Text.Length, 1);
         }
@@ -244,7 +244,7 @@ namespace galvorio.Win
             string[] item = strSelect.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
             if (item.Length != 2) return;
             using (SolidBrush brush = new SolidBrush(e.ForeColor))
-                e.Graphics.DrawString(item[0].ToString() + " - " + item[1].ToString().Trim(), e.Font, brush, e.Bounds);
+                e.Graphics.DrawString(item[0] + " - " + item[1].Trim(), e.Font, brush, e.Bounds);
         }
 
         /// <summary>

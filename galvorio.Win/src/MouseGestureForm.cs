@@ -115,11 +115,11 @@ namespace galvorio.Win
             // These are half the screen size. On 1920x1080 the label sits at y=270 and the 285x70
             // panel at (818,505), centred.
             int width = rectx.Width / 2;
-            int heigth = rectx.Height / 2;
+            int height = rectx.Height / 2;
 
-            label1.Location = new Point(width - (label1.Width / 2), heigth / 2);
+            label1.Location = new Point(width - (label1.Width / 2), height / 2);
 
-            transparentPanel1.Location = new Point(width - transparentPanel1.Width / 2, heigth - transparentPanel1.Height / 2);
+            transparentPanel1.Location = new Point(width - transparentPanel1.Width / 2, height - transparentPanel1.Height / 2);
 
             // Reloaded on every open. The MouseGesture table is expected to hold a row for each
             // direction tested below, because only drs[0] is read.
@@ -414,15 +414,15 @@ namespace galvorio.Win
         {
             // Starting at 10000 assumes coordinates stay below that. Points (100,200) and
             // (300,150) give (100,150).
-            int maxX = 10000;
-            int maxY = 10000;
+            int minX = 10000;
+            int minY = 10000;
             for (int i = 0; i < al.Count; i++)
             {
                 Point pt = (Point)(m_alDot[i]);
-                if (pt.X < maxX) maxX = pt.X;
-                if (pt.Y < maxY) maxY = pt.Y;
+                if (pt.X < minX) minX = pt.X;
+                if (pt.Y < minY) minY = pt.Y;
             }
-            return new Point(maxX, maxY);
+            return new Point(minX, minY);
         }
 
 

@@ -198,34 +198,34 @@ namespace galvorio.Win
                 // MouseGestureType column. A missing direction row makes [0] throw. All six rows
                 // are looked up before anything is written, so a missing row means the file is
                 // left unchanged.
-                DataRow row = this.m_dtMouseGesture.Select("MouseGestureType='Right'")[0];
+                DataRow rightRow = this.m_dtMouseGesture.Select("MouseGestureType='Right'")[0];
                 // FunType stores the combo's "key" value. Load assigns it back through
                 // SelectedValue, so both sides must use the same format.
-                row["FunType"] = this.cbxRight.SelectedValue.ToString();
+                rightRow["FunType"] = this.cbxRight.SelectedValue.ToString();
                 // The modifier and key text is saved even when those boxes are disabled, so a
                 // non-shortcut action keeps its last key choice.
-                row["KeyName1"] = this.cbxRight1.Text.ToString();
-                row["KeyName2"] = this.cbxRight2.Text.ToString();
-                DataRow row2 = this.m_dtMouseGesture.Select("MouseGestureType='Left'")[0];
-                row2["FunType"] = this.cbxLeft.SelectedValue.ToString();
-                row2["KeyName1"] = this.cbxLeft1.Text.ToString();
-                row2["KeyName2"] = this.cbxLeft2.Text.ToString();
-                DataRow row3 = this.m_dtMouseGesture.Select("MouseGestureType='Down'")[0];
-                row3["FunType"] = this.cbxDown.SelectedValue.ToString();
-                row3["KeyName1"] = this.cbxDown1.Text.ToString();
-                row3["KeyName2"] = this.cbxDown2.Text.ToString();
-                DataRow row4 = this.m_dtMouseGesture.Select("MouseGestureType='Up'")[0];
-                row4["FunType"] = this.cbxUp.SelectedValue.ToString();
-                row4["KeyName1"] = this.cbxUp1.Text.ToString();
-                row4["KeyName2"] = this.cbxUp2.Text.ToString();
-                DataRow row5 = this.m_dtMouseGesture.Select("MouseGestureType='RightDown'")[0];
-                row5["FunType"] = this.cbxRightDown.SelectedValue.ToString();
-                row5["KeyName1"] = this.cbxRightDown1.Text.ToString();
-                row5["KeyName2"] = this.cbxRightDown2.Text.ToString();
-                DataRow row6 = this.m_dtMouseGesture.Select("MouseGestureType='DownRight'")[0];
-                row6["FunType"] = this.cbxDownRight.SelectedValue.ToString();
-                row6["KeyName1"] = this.cbxDownRight1.Text.ToString();
-                row6["KeyName2"] = this.cbxDownRight2.Text.ToString();
+                rightRow["KeyName1"] = this.cbxRight1.Text;
+                rightRow["KeyName2"] = this.cbxRight2.Text;
+                DataRow leftRow = this.m_dtMouseGesture.Select("MouseGestureType='Left'")[0];
+                leftRow["FunType"] = this.cbxLeft.SelectedValue.ToString();
+                leftRow["KeyName1"] = this.cbxLeft1.Text;
+                leftRow["KeyName2"] = this.cbxLeft2.Text;
+                DataRow downRow = this.m_dtMouseGesture.Select("MouseGestureType='Down'")[0];
+                downRow["FunType"] = this.cbxDown.SelectedValue.ToString();
+                downRow["KeyName1"] = this.cbxDown1.Text;
+                downRow["KeyName2"] = this.cbxDown2.Text;
+                DataRow upRow = this.m_dtMouseGesture.Select("MouseGestureType='Up'")[0];
+                upRow["FunType"] = this.cbxUp.SelectedValue.ToString();
+                upRow["KeyName1"] = this.cbxUp1.Text;
+                upRow["KeyName2"] = this.cbxUp2.Text;
+                DataRow rightDownRow = this.m_dtMouseGesture.Select("MouseGestureType='RightDown'")[0];
+                rightDownRow["FunType"] = this.cbxRightDown.SelectedValue.ToString();
+                rightDownRow["KeyName1"] = this.cbxRightDown1.Text;
+                rightDownRow["KeyName2"] = this.cbxRightDown2.Text;
+                DataRow downRightRow = this.m_dtMouseGesture.Select("MouseGestureType='DownRight'")[0];
+                downRightRow["FunType"] = this.cbxDownRight.SelectedValue.ToString();
+                downRightRow["KeyName1"] = this.cbxDownRight1.Text;
+                downRightRow["KeyName2"] = this.cbxDownRight2.Text;
                 // The file is written before the reminder window is refreshed and before listeners
                 // are told.
                 Remind.Instance.writeXMLDs(this.m_dsMouseGesture, Remind.m_pathRemind);
@@ -591,30 +591,30 @@ namespace galvorio.Win
             // it writes. There is no try here, so a missing table or direction row makes Load
             // throw.
             this.m_dtMouseGesture = this.m_dsMouseGesture.Tables["MouseGesture"];
-            DataRow row = this.m_dtMouseGesture.Select("MouseGestureType='Right'")[0];
-            this.cbxRight.SelectedValue = row["FunType"].ToString();
-            this.cbxRight1.Text = row["KeyName1"].ToString();
-            this.cbxRight2.Text = row["KeyName2"].ToString();
-            DataRow row2 = this.m_dtMouseGesture.Select("MouseGestureType='Left'")[0];
-            this.cbxLeft.SelectedValue = row2["FunType"].ToString();
-            this.cbxLeft1.Text = row2["KeyName1"].ToString();
-            this.cbxLeft2.Text = row2["KeyName2"].ToString();
-            DataRow row3 = this.m_dtMouseGesture.Select("MouseGestureType='Up'")[0];
-            this.cbxUp.SelectedValue = row3["FunType"].ToString();
-            this.cbxUp1.Text = row3["KeyName1"].ToString();
-            this.cbxUp2.Text = row3["KeyName2"].ToString();
-            DataRow row4 = this.m_dtMouseGesture.Select("MouseGestureType='Down'")[0];
-            this.cbxDown.SelectedValue = row4["FunType"].ToString();
-            this.cbxDown1.Text = row4["KeyName1"].ToString();
-            this.cbxDown2.Text = row4["KeyName2"].ToString();
-            DataRow row5 = this.m_dtMouseGesture.Select("MouseGestureType='DownRight'")[0];
-            this.cbxDownRight.SelectedValue = row5["FunType"].ToString();
-            this.cbxDownRight1.Text = row5["KeyName1"].ToString();
-            this.cbxDownRight2.Text = row5["KeyName2"].ToString();
-            DataRow row6 = this.m_dtMouseGesture.Select("MouseGestureType='RightDown'")[0];
-            this.cbxRightDown.SelectedValue = row6["FunType"].ToString();
-            this.cbxRightDown1.Text = row6["KeyName1"].ToString();
-            this.cbxRightDown2.Text = row6["KeyName2"].ToString();
+            DataRow rightRow = this.m_dtMouseGesture.Select("MouseGestureType='Right'")[0];
+            this.cbxRight.SelectedValue = rightRow["FunType"].ToString();
+            this.cbxRight1.Text = rightRow["KeyName1"].ToString();
+            this.cbxRight2.Text = rightRow["KeyName2"].ToString();
+            DataRow leftRow = this.m_dtMouseGesture.Select("MouseGestureType='Left'")[0];
+            this.cbxLeft.SelectedValue = leftRow["FunType"].ToString();
+            this.cbxLeft1.Text = leftRow["KeyName1"].ToString();
+            this.cbxLeft2.Text = leftRow["KeyName2"].ToString();
+            DataRow upRow = this.m_dtMouseGesture.Select("MouseGestureType='Up'")[0];
+            this.cbxUp.SelectedValue = upRow["FunType"].ToString();
+            this.cbxUp1.Text = upRow["KeyName1"].ToString();
+            this.cbxUp2.Text = upRow["KeyName2"].ToString();
+            DataRow downRow = this.m_dtMouseGesture.Select("MouseGestureType='Down'")[0];
+            this.cbxDown.SelectedValue = downRow["FunType"].ToString();
+            this.cbxDown1.Text = downRow["KeyName1"].ToString();
+            this.cbxDown2.Text = downRow["KeyName2"].ToString();
+            DataRow downRightRow = this.m_dtMouseGesture.Select("MouseGestureType='DownRight'")[0];
+            this.cbxDownRight.SelectedValue = downRightRow["FunType"].ToString();
+            this.cbxDownRight1.Text = downRightRow["KeyName1"].ToString();
+            this.cbxDownRight2.Text = downRightRow["KeyName2"].ToString();
+            DataRow rightDownRow = this.m_dtMouseGesture.Select("MouseGestureType='RightDown'")[0];
+            this.cbxRightDown.SelectedValue = rightDownRow["FunType"].ToString();
+            this.cbxRightDown1.Text = rightDownRow["KeyName1"].ToString();
+            this.cbxRightDown2.Text = rightDownRow["KeyName2"].ToString();
         }
 
         /// <summary>

@@ -905,7 +905,7 @@ namespace galvorio.Win
             DataTable dt = new DataTable();
             dt.Merge(this.m_dsWorkDate.Tables["WorkDate"]);
             dt.Clear();
-            DataRow dr = dt.NewRow();
+            DataRow dr;
 
             if (this.chk1.Checked == true)
             {
@@ -980,7 +980,6 @@ namespace galvorio.Win
 
         private bool checkSave()
         {
-            bool isCheck = true;
             // The pattern accepts H:mm or HH:mm with hours 0 to 23, and a single-digit minute is
             // allowed. "7:5", "07:05" and "23:59" pass, while "24:00" and "7:60" fail.
             if (this.chkForceClose.Checked && !Regex.IsMatch(this.txtForceClose.Text.Trim(), @"^(([0-1][0-9])|(2[0-3])|([0-9])):(([0-5][0-9])|([0-9]))$"))
@@ -1014,7 +1013,7 @@ namespace galvorio.Win
                 }
             }
 
-            return isCheck;
+            return true;
         }
 
         private void btnClose_Click(object sender, EventArgs e)
@@ -1027,7 +1026,6 @@ namespace galvorio.Win
             EmailSetFrm frm = new EmailSetFrm();
             frm.OnSaveSuccess += new EmailSetFrm.SaveSuccessHandle(frm_OnSaveSuccess);
             frm.ShowDialog();
-            Remind r = new Remind();
             frm.Close();
         }
 
@@ -1133,7 +1131,7 @@ namespace galvorio.Win
             // chosen file always carries a full path (with \ on Windows, / elsewhere).
             if (ofd.FileName.IndexOfAny(new char[] { '\\', '/' }) >= 0)
             {
-                System.Configuration.Configuration cfg = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None); ;//应用程序的配置文件
+                System.Configuration.Configuration cfg = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);//应用程序的配置文件
                 // The archive is protected with the stored Security value. The restore side must
                 // unzip it with the same password.
                 string pwd = cfg.AppSettings.Settings["Security"].Value;
@@ -1397,7 +1395,7 @@ namespace galvorio.Win
         private void btnTryPlay_Click(object sender, EventArgs e)
         {
             clsMCI mci = new clsMCI();
-            mci.FileName = txtSongPath.Text.ToString();
+            mci.FileName = txtSongPath.Text;
             // The button text is used as the play/stop state, so it must stay in step with the two
             // captions used here.
             if (btnTryPlay.Text == "试播")

@@ -36,10 +36,10 @@ namespace galvorio.Win
 
         /// <param name="ds">字典DataSet</param>
         /// <param name="tv">树组件</param>
-        public void CreatTreeTreeViewNodes(TreeView tv, DataSet ds, string IdFieldName, string TextFieldName, string ParentIdFieldName, string SortFieldName, string FirstSortName)
+        public void CreateTreeViewNodes(TreeView tv, DataSet ds, string IdFieldName, string TextFieldName, string ParentIdFieldName, string SortFieldName, string FirstSortName)
         {
             #region 当存在多个顶级根时         
-            int a = 0;
+            int index = 0;
             int i = 0;
             Hashtable hash = new Hashtable();
             string ParentValue = string.Empty;
@@ -85,7 +85,7 @@ namespace galvorio.Win
 
                     FieldName = dr[TextFieldName].ToString();
                     // Only children of a top-level node start here; deeper levels are added by
-                    // CreatTreeNodes' recursion.
+                    // CreateTreeNodes' recursion.
                     i = -1;
                     foreach (TreeNode tnt in tv.Nodes)
                     {
@@ -97,9 +97,9 @@ namespace galvorio.Win
                     if (i < 0) continue;
                     // Children sort by FirstSortName descending, then by id ascending, e.g. "State
                     // Desc, Id Asc".
-                    CreatTreeNodes(ds, tv.Nodes[i], tv.Nodes[i].Nodes, IdFieldName, TextFieldName, ParentIdFieldName, ParentValue, FirstSortName + " Desc, " + IdFieldName + " Asc", FirstSortName);
-                    hash.Add(ParentValue, a);
-                    a++;
+                    CreateTreeNodes(ds, tv.Nodes[i], tv.Nodes[i].Nodes, IdFieldName, TextFieldName, ParentIdFieldName, ParentValue, FirstSortName + " Desc, " + IdFieldName + " Asc", FirstSortName);
+                    hash.Add(ParentValue, index);
+                    index++;
                 }
             }
             #endregion
@@ -110,7 +110,7 @@ namespace galvorio.Win
         /// <param name="ds">字典DataSet</param>
         /// <param name="tn">根节点</param>
         /// <param name="tnc">树组件</param>
-        public void CreatTreeNodes(DataSet ds, TreeNode tn, TreeNodeCollection tnc, string IdFieldName, string TextFieldName, string ParentIdFieldName, string ParentIdValue, string SortFieldName, string FirstSortName)
+        public void CreateTreeNodes(DataSet ds, TreeNode tn, TreeNodeCollection tnc, string IdFieldName, string TextFieldName, string ParentIdFieldName, string ParentIdValue, string SortFieldName, string FirstSortName)
         {
             string sqlStr = ParentIdFieldName + "='" + EscapeFilterValue(ParentIdValue) + "'";
 
@@ -139,7 +139,7 @@ namespace galvorio.Win
                 tnc.Add(ctn);
                 // Recurses with the trimmed child id as the next parent. If the parent links in
                 // the data form a cycle, this never ends.
-                CreatTreeNodes(ds, ctn, ctn.Nodes, IdFieldName, TextFieldName, ParentIdFieldName, TextValue, SortFieldName, FirstSortName);
+                CreateTreeNodes(ds, ctn, ctn.Nodes, IdFieldName, TextFieldName, ParentIdFieldName, TextValue, SortFieldName, FirstSortName);
             }
         }
 
@@ -147,7 +147,7 @@ namespace galvorio.Win
         /// Unlike the other overload, any active value other than "1" strikes the entry out. An
         /// empty ActiveFieldName skips the check.
         /// </summary>
-        public void CreatTreeNodes(DataSet ds, TreeNodeCollection tnc, string IdFieldName, string TextFieldName, string ParentIdFieldName, string ParentIdValue, string SortFieldName, string ActiveFieldName)
+        public void CreateTreeNodes(DataSet ds, TreeNodeCollection tnc, string IdFieldName, string TextFieldName, string ParentIdFieldName, string ParentIdValue, string SortFieldName, string ActiveFieldName)
         {
             // Nothing is added when the table is missing or empty.
             if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return;
@@ -170,7 +170,7 @@ namespace galvorio.Win
                 if (!string.IsNullOrEmpty(ActiveFieldName) && cRow[ActiveFieldName].ToString() != "1")
                     tn.NodeFont = new Font("宋体", 9, FontStyle.Strikeout, GraphicsUnit.Point, ((byte)(134)));
                 tnc.Add(tn);
-                CreatTreeNodes(ds, tn.Nodes, IdFieldName, TextFieldName, ParentIdFieldName, TextValue, SortFieldName, ActiveFieldName);
+                CreateTreeNodes(ds, tn.Nodes, IdFieldName, TextFieldName, ParentIdFieldName, TextValue, SortFieldName, ActiveFieldName);
             }
         }
 

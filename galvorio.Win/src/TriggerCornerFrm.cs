@@ -120,7 +120,7 @@ namespace galvorio.Win
             try
             {
                 // The dataset is cleared and reloaded from the file before the edits are applied.
-                // The whole dataset is written back at 149, so the other sections saved alongside
+                // The whole dataset is written back below, so the other sections saved alongside
                 // the corners are the ones just read. Clear keeps the tables and only removes
                 // their rows, and Merge refills the same table, so m_dtTriggerCorner from Load
                 // still points at the live table.
@@ -133,40 +133,40 @@ namespace galvorio.Win
                 // SelectedValue is null when nothing is selected. The resulting exception is
                 // caught below, and nothing is written.
                 mDRTemp["FunType"] = this.cbxLTSel.SelectedValue.ToString();
-                mDRTemp["KeyName1"] = this.cbxLT1.Text.ToString();
-                mDRTemp["KeyName2"] = this.cbxLT2.Text.ToString();
+                mDRTemp["KeyName1"] = this.cbxLT1.Text;
+                mDRTemp["KeyName2"] = this.cbxLT2.Text;
                 mDRTemp["IsCtrl"] = this.chkLTIsNeedControlKey.Checked.ToString();
 
                 dr = m_dtTriggerCorner.Select("TriggerCornerType='LB'");
                 mDRTemp = dr[0];
 
                 mDRTemp["FunType"] = this.cbxLBSel.SelectedValue.ToString();
-                mDRTemp["KeyName1"] = this.cbxLB1.Text.ToString();
-                mDRTemp["KeyName2"] = this.cbxLB2.Text.ToString();
+                mDRTemp["KeyName1"] = this.cbxLB1.Text;
+                mDRTemp["KeyName2"] = this.cbxLB2.Text;
                 mDRTemp["IsCtrl"] = this.chkLBIsNeedControlKey.Checked.ToString();
 
                 dr = m_dtTriggerCorner.Select("TriggerCornerType='RT'");
                 mDRTemp = dr[0];
 
                 mDRTemp["FunType"] = this.cbxRTSel.SelectedValue.ToString();
-                mDRTemp["KeyName1"] = this.cbxRT1.Text.ToString();
-                mDRTemp["KeyName2"] = this.cbxRT2.Text.ToString();
+                mDRTemp["KeyName1"] = this.cbxRT1.Text;
+                mDRTemp["KeyName2"] = this.cbxRT2.Text;
                 mDRTemp["IsCtrl"] = this.chkRTIsNeedControlKey.Checked.ToString();
 
                 dr = m_dtTriggerCorner.Select("TriggerCornerType='RB'");
                 mDRTemp = dr[0];
 
                 mDRTemp["FunType"] = this.cbxRBSel.SelectedValue.ToString();
-                mDRTemp["KeyName1"] = this.cbxRB1.Text.ToString();
-                mDRTemp["KeyName2"] = this.cbxRB2.Text.ToString();
+                mDRTemp["KeyName1"] = this.cbxRB1.Text;
+                mDRTemp["KeyName2"] = this.cbxRB2.Text;
                 mDRTemp["IsCtrl"] = this.chkRBIsNeedControlKey.Checked.ToString();
 
                 dr = m_dtTriggerCorner.Select("TriggerCornerType='MRD'");
                 mDRTemp = dr[0];
 
                 mDRTemp["FunType"] = this.cbxMRDSel.SelectedValue.ToString();
-                mDRTemp["KeyName1"] = this.cbxMRD1.Text.ToString();
-                mDRTemp["KeyName2"] = this.cbxMRD2.Text.ToString();
+                mDRTemp["KeyName1"] = this.cbxMRD1.Text;
+                mDRTemp["KeyName2"] = this.cbxMRD2.Text;
 
                 // The order is write, refresh the reminder window, show the tip, then raise
                 // OnSaveSuccess. If any step throws, the later steps are skipped and only the

@@ -133,7 +133,7 @@ namespace galvorio.Tests
             t.Rows.Add("21", "乙一", "2", "1");
             t.Rows.Add("111", "甲一一", "11", "1");
             TreeView tree = new TreeView();
-            TreeViewHelper.Instance.CreatTreeTreeViewNodes(tree, ds, "Id", "Name", "ParentId", "Id", "State");
+            TreeViewHelper.Instance.CreateTreeViewNodes(tree, ds, "Id", "Name", "ParentId", "Id", "State");
             Assert.AreEqual(2, tree.Nodes.Count);
             Assert.AreEqual(new[] { "[11]甲一", "[12]甲二" }, new[] { tree.Nodes[0].Nodes[0].Text, tree.Nodes[0].Nodes[1].Text });
             Assert.AreEqual("[21]乙一", tree.Nodes[1].Nodes[0].Text, "the second root gets its own children");
