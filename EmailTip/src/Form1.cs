@@ -144,12 +144,12 @@ namespace EmailTip
 
         private void notifyIcon1_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            string m_Tip = "RemindSet.exe";
-            string m_SM = "RemindService.exe";
+            string remindSet = "RemindSet.exe";
+            string remindService = "RemindService.exe";
             try
             {
                 //查找云子提醒服务是否正在运行
-                if (!IsServiceRun(m_SM))
+                if (!IsServiceRun(remindService))
                 {
                     Process process = new Process();
                     process.StartInfo = new System.Diagnostics.ProcessStartInfo(m_dialogFrm, m_paraGalvoRio + "云子提醒服务没有在运行！ remindTime:3");
@@ -158,7 +158,7 @@ namespace EmailTip
                 else
                 {
                     //查找云子提醒设置程序是否正在运行
-                    if (IsServiceRun(m_Tip))
+                    if (IsServiceRun(remindSet))
                     {
                         // Messages starting with "1" come from double-clicking a reminder window.
                         // Other messages, such as the "2" set in WndProc, open the settings
@@ -184,7 +184,7 @@ namespace EmailTip
                         {
                             // ToString gives the member name "RECEIVEEMAIL", not its Description
                             // text.
-                            System.Diagnostics.Process.Start(Application.StartupPath + "\\" + m_Tip, RemindKind.RECEIVEEMAIL.ToString());
+                            System.Diagnostics.Process.Start(Application.StartupPath + "\\" + remindSet, RemindKind.RECEIVEEMAIL.ToString());
                         }
                     }
                 }
@@ -245,8 +245,8 @@ namespace EmailTip
         /// <returns></returns>
         public string getAssemblyName(string fileName)
         {
-            DirectoryInfo k = new DirectoryInfo(Application.StartupPath);
-            FileInfo[] files = k.GetFiles("*.exe");
+            DirectoryInfo dir = new DirectoryInfo(Application.StartupPath);
+            FileInfo[] files = dir.GetFiles("*.exe");
             foreach (FileInfo file in files)
             {
                 try
