@@ -20,7 +20,7 @@ namespace FastMemo
         private int m_index = 0;//索引
         private string m_indexString = "00";//索引字符串
         private int m_MemoIndex;
-        private int num = 0;
+        private int m_fullScreenClicks = 0;
 
         private SortedList m_htFastMemo = new SortedList();
         private RichTextBox richTextBox1;
@@ -87,7 +87,7 @@ namespace FastMemo
             {
                 InitializeComponent();
                 StyleHelper.Instance.SetStyle(tsMain);
-                tsMain.BackColor = lblSubject.BackColor = Color.FromArgb(230, 244, 255);
+                tsMain.BackColor = lblSubject.BackColor = Remind.m_ColorControlOnTsMainLight;
             }
         }
 
@@ -353,12 +353,12 @@ namespace FastMemo
         {
             int iWidth = Screen.PrimaryScreen.Bounds.Width;//屏幕宽    
             int iHeight = Screen.PrimaryScreen.Bounds.Height;//屏幕高
-            // The parity of num tracks the toggle. Odd opens the full-screen copy. Even copies the
-            // text and selection back and disposes it. ShowDialog blocks, so the even branch is
-            // reached through the context menu of the full-screen box, which is wired to
-            // richTextBox1_MouseUp.
-            num++;
-            if (num % 2 != 0)
+            // The parity of m_fullScreenClicks tracks the toggle. Odd opens the full-screen copy.
+            // Even copies the text and selection back and disposes it. ShowDialog blocks, so the
+            // even branch is reached through the context menu of the full-screen box, which is
+            // wired to richTextBox1_MouseUp.
+            m_fullScreenClicks++;
+            if (m_fullScreenClicks % 2 != 0)
             {
                 m_frmMaxFastMemo = new Form();
                 m_rtbMaxFastMemo = new RichTextBox();
@@ -583,11 +583,10 @@ namespace FastMemo
             // The handler is detached so that clearing and rebinding the data source does not move
             // the caret.
             cbxFastMemoSubject.SelectedIndexChanged -= new EventHandler(cbxFastMemoSubject_SelectedIndexChanged);
-            RichTextBox richTextBox2 = richTextBox1;
             cbxFastMemoSubject.DataSource = null;
             cbxFastMemoSubject.SelectedIndex = -1;
             m_htFastMemo.Clear();
-            string rtbText = richTextBox2.Text.Trim();
+            string rtbText = richTextBox1.Text.Trim();
             if (rtbText == "")
                 return;
             // The number of "<*" occurrences bounds the loop. Each pass continues from the
@@ -604,8 +603,8 @@ namespace FastMemo
                 else
                 {
                     string[] results = result.Split(new string[] { "," }, StringSplitOptions.None);
-                    Lpos = Convert.ToInt32(results[0].ToString());
-                    Rpos = Convert.ToInt32(results[1].ToString());
+                    Lpos = Convert.ToInt32(results[0]);
+                    Rpos = Convert.ToInt32(results[1]);
                 }
             }
 
@@ -634,7 +633,6 @@ namespace FastMemo
 
         private string getFastMemoSubject(int Lpos, int Rpos)
         {
-            RichTextBox richTextBox1 = this.richTextBox1;
             // Offsets are taken in the text as it stands, since the caret is set from them.
             string rtbText = this.richTextBox1.Text;
 
@@ -668,7 +666,6 @@ namespace FastMemo
 
         private void cbxFastMemoSubject_SelectedIndexChanged(object sender, EventArgs e)
         {
-            RichTextBox richTextBox1 = this.richTextBox1;
             // While binding is in progress, SelectedValue can be the row view itself rather than
             // the offset, so that case is ignored.
             if (cbxFastMemoSubject.SelectedValue != null && cbxFastMemoSubject.SelectedValue.ToString() != "System.Data.DataRowView")
@@ -692,25 +689,25 @@ namespace FastMemo
 
         private void 发送选中文本ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            RichTextBox richTextBox1 = menuBox;
+            RichTextBox box = menuBox;
             string subject = "发送选中文本 " + System.DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString();
 
-            galvorio.Win.SendMailSelectFrm frm = new galvorio.Win.SendMailSelectFrm("", "", subject, StyleHelper.Instance.portableRtf(richTextBox1.SelectedRtf), true, false, false, false, false, true);
+            galvorio.Win.SendMailSelectFrm frm = new galvorio.Win.SendMailSelectFrm("", "", subject, StyleHelper.Instance.portableRtf(box.SelectedRtf), true, false, false, false, false, true);
             frm.ShowDialog();
 
         }
 
         private void 添加主题ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            RichTextBox richTextBox1 = menuBox;
-            int index = richTextBox1.SelectionStart;
-            int length = richTextBox1.SelectionLength;
-            string Content = richTextBox1.SelectedText;
+            RichTextBox box = menuBox;
+            int index = box.SelectionStart;
+            int length = box.SelectionLength;
+            string Content = box.SelectedText;
             // The selection is wrapped in "<*" and "*>". Saving then rebuilds the subject list.
-            richTextBox1.SelectedText = Content.Replace(Content, "<*" + Content + "*>");
+            box.SelectedText = Content.Replace(Content, "<*" + Content + "*>");
 
-            richTextBox1.Focus();
-            richTextBox1.SelectionStart = index;
+            box.Focus();
+            box.SelectionStart = index;
 
             btnSave.PerformClick();
         }
@@ -723,7 +720,6 @@ namespace FastMemo
                     return;
                 this.Text = "速记本";
 
-                RichTextBox richTextBox1 = this.richTextBox1;
                 richTextBox1.Focus();
 
                 string contentText = richTextBox1.Text;
