@@ -53,8 +53,8 @@ namespace rescue
 
         public void delProcess(string ProcessName)
         {
-            Process[] vbProc = System.Diagnostics.Process.GetProcesses();
-            foreach (Process currentProc in vbProc)
+            Process[] processes = System.Diagnostics.Process.GetProcesses();
+            foreach (Process currentProc in processes)
             {
                 // Process names carry no extension, so ".exe" is appended and both sides
                 // lowercased; every matching instance is killed. Under Mono a program runs as the
